@@ -1,0 +1,26 @@
+namespace OBMEVAN.Data.Model.PullSDK;
+
+/// <summary>
+/// SDK定义
+/// 机器数据项状态码
+/// </summary>
+public enum MachineDataStatusCode
+{
+	/// <summary>
+	/// Codes run 1 to 12 and then jump to 21, so 13 to 20 are unassigned.
+	/// </summary>
+	ManagerCount = 1,
+	RegistedUserCount,
+	TemplateCount,
+	PasswordCount,
+	OperationRecordCount,
+	AttRecordCount,
+	TemplateCapacity,
+	UserCapacity,
+	AttRecordCapacity,
+	RemainTemplateCount,
+	RemainUserCount,
+	RemainAttRecordCount,
+	FaceTemplateCount = 21,
+	FaceTemplateCapacity
+}
