@@ -4,6 +4,7 @@ using System.Data;
 using System.Text;
 using System.Data.SqlClient;
 using OBMEVAN.Utils;
+using OBMEVAN.ConfigManager;
 using OBMEVAN.Data.IDAL;
 using OBMEVAN.Data.DBUtility;
 using OBMEVAN.Data.Model;
@@ -332,7 +333,7 @@ namespace OBMEVAN.Data.SqlDbDAL
             }
             catch (Exception ex)
             {
-                SysLogServer.WriteLog("Add UserList Failed:" + ex.Message, true);
+                LogServer.Log("Add UserList Failed:" + ex.Message, true);
                 return 0;
             }
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using ZK.Framework;
+using OBMEVAN.Framework;
 using System.ComponentModel.Design;
 
 namespace OBMEVAN.MachinesManager

@@ -7,6 +7,7 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using OBMEVAN.Utils;
+using OBMEVAN.ConfigManager;
 
 namespace OBMEVAN.MachinesManager
 {

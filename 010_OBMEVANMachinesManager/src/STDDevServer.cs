@@ -5,6 +5,7 @@ using System.Text;
 using System.Net;
 using System.Windows.Forms;
 using OBMEVAN.Utils;
+using OBMEVAN.ConfigManager;
 using OBMEVAN.Data.Model;
 using OBMEVAN.Data.Model.PullSDK;
 using OBMEVAN.Data.Model.StdSDK;
@@ -717,56 +718,56 @@ namespace OBMEVAN.MachinesManager
             ret = STD_Comm.SetSysOption("~ZKFPVersion", Model.FpVersion.ToString());
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "ZKFPVersion", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "ZKFPVersion", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetDeviceInfo(DeviceInfoCode.FP_1_1_THRESHOLD, Model.FP1_1Threshold);
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "Threshold121", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "Threshold121", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetDeviceInfo(DeviceInfoCode.FP_1_N_THRESHOLD, Model.FP1_NThreshold);
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "Threshold12N", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "Threshold12N", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetSysOption("~FaceVThr", Model.Face1_1Threshold.ToString());
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "FaceVThr", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "FaceVThr", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetSysOption("~FaceMThr", Model.Face1_NThreshold.ToString());
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "FaceMThr", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "FaceMThr", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetDeviceInfo(DeviceInfoCode.ONLY_1_1_MODE, Model.Only1_1Mode);
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "Only1_1Mode", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "Only1_1Mode", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetDeviceInfo(DeviceInfoCode.ONLY_CHECK_CARD, Model.OnlyCheckCard);
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "OnlyCheckCard", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "OnlyCheckCard", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetDeviceInfo(DeviceInfoCode.MIFARECARD_MUST_REGISTER, Model.MifireMustRegistered);
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "MifareCardHaveToRegister", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "MifareCardHaveToRegister", ret), true);
                 return ret;
             }
 
@@ -777,7 +778,7 @@ namespace OBMEVAN.MachinesManager
                 ret = STD_Comm.SetSysOption("FreeTime", Convert.ToString(Model.FreeTime));
                 if (ret < 0)
                 {
-                    SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "FreeTime", ret), true);
+                    LogServer.Log(string.Format("Set {0} error. Error code is {1}", "FreeTime", ret), true);
                     return ret;
                 }
             }
@@ -786,14 +787,14 @@ namespace OBMEVAN.MachinesManager
                 ret = STD_Comm.SetDeviceInfo(DeviceInfoCode.IDLE_TYPE, Model.FreeType);
                 if (ret < 0)
                 {
-                    SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "IdleType", ret), true);
+                    LogServer.Log(string.Format("Set {0} error. Error code is {1}", "IdleType", ret), true);
                     return ret;
                 }
 
                 ret = STD_Comm.SetDeviceInfo(DeviceInfoCode.IDLE_TIME, Model.FreeTime);
                 if (ret < 0)
                 {
-                    SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "IdleTime", ret), true);
+                    LogServer.Log(string.Format("Set {0} error. Error code is {1}", "IdleTime", ret), true);
                     return ret;
                 }
             }
@@ -801,63 +802,63 @@ namespace OBMEVAN.MachinesManager
             ret = STD_Comm.SetDeviceInfo(DeviceInfoCode.DATE_FMT, Model.DateFormat);
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "DateFormat", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "DateFormat", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetDeviceInfo(DeviceInfoCode.VOICE_PROMPT_ENABLED, Model.VoiceTipsOn);
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "VoiceEnabled", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "VoiceEnabled", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetSysOption("VRYVH", Convert.ToString(Model.VRYVH));
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "VRYVH", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "VRYVH", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetSysOption("KeyPadBeep", Convert.ToString(Model.KeyPadBeep));
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "KeyPadBeep", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "KeyPadBeep", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetSysOption("TOMenu", Convert.ToString(Model.TOMenu));
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "TOMenu", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "TOMenu", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetSysOption("VOLUME", Convert.ToString(Model.VOLUME));
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "VOLUME", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "VOLUME", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetDeviceInfo(DeviceInfoCode.IS_NET_SUPPORTED, Model.NetOn);
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "NetworkEnabled", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "NetworkEnabled", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetDeviceInfo(DeviceInfoCode.IS_USB_SUPPORTED, Model.RS232On);
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "RS232Enabled", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "RS232Enabled", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetDeviceInfo(DeviceInfoCode.SUCPORT_485, Model.RS485On);
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "RS485Enabled", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "RS485Enabled", ret), true);
                 return ret;
             }
 
@@ -969,49 +970,49 @@ namespace OBMEVAN.MachinesManager
             ret = STD_Comm.SetSysOption("DSM", nTemp.ToString());
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "DSM", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "DSM", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetSysOption("ODD", objDoorParam.sensor_delay.ToString());
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "ODD", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "ODD", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetSysOption("MasterState", objDoorParam.readerIOState.ToString());
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "MasterState", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "MasterState", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetDeviceInfo(DeviceInfoCode.LOCK_DRIVE_TIME, objDoorParam.lock_delay);
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "LockDrivingTime", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "LockDrivingTime", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetSysOption("DoorSensorTimeout", objDoorParam.DoorSensorTimeout.ToString());
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "DoorSensorTimeout", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "DoorSensorTimeout", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetSysOption("ERRTimes", objDoorParam.ERRTimes.ToString());
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "ERRTimes", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "ERRTimes", ret), true);
                 return ret;
             }
 
             ret = STD_Comm.SetSysOption("SRBOn", objDoorParam.SRBOn.ToString());
             if (ret < 0)
             {
-                SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "SRBOn", ret), true);
+                LogServer.Log(string.Format("Set {0} error. Error code is {1}", "SRBOn", ret), true);
                 return ret;
             }
 
@@ -1021,7 +1022,7 @@ namespace OBMEVAN.MachinesManager
                 ret = STD_SetOpenTimeZone(objDoorParam.NormalOpenTZ);
                 if (ret < 0)
                 {
-                    SysLogServer.WriteLog(string.Format("Set {0} error. Error code is {1}", "NormalOpenTZ", ret), true);
+                    LogServer.Log(string.Format("Set {0} error. Error code is {1}", "NormalOpenTZ", ret), true);
                     return ret;
                 }
             }

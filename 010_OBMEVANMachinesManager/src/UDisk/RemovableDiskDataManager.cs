@@ -548,7 +548,7 @@ namespace OBMEVAN.MachinesManager.UDisk
                     }
                     else
                     {
-                        SysLogServer.WriteLog(string.Format("ResolveUDataError:File={0},Describe={1},Encoding={2},ErrorInfo={3}", fileInfo.FullName, tableDescription, dataEncode ?? System.Text.Encoding.Default, PullSDkErrorInfos.GetInfo(returnValue)), true);//Error
+                        LogServer.Log(string.Format("ResolveUDataError:File={0},Describe={1},Encoding={2},ErrorInfo={3}", fileInfo.FullName, tableDescription, dataEncode ?? System.Text.Encoding.Default, PullSDkErrorInfos.GetInfo(returnValue)), true);//Error
                     }
                 }
             }
@@ -795,7 +795,7 @@ namespace OBMEVAN.MachinesManager.UDisk
             //发生错误
             if (bufferLength < 0)
             {
-                SysLogServer.WriteLog(string.Format("ExportUDataError:File={0},Describe={1},ErrorInfo={2}", fiData.FullName, tableDescription, PullSDkErrorInfos.GetInfo(bufferLength)), true);//Error
+                LogServer.Log(string.Format("ExportUDataError:File={0},Describe={1},ErrorInfo={2}", fiData.FullName, tableDescription, PullSDkErrorInfos.GetInfo(bufferLength)), true);//Error
                 return bufferLength;
             }
 

@@ -32,9 +32,9 @@ namespace OBMEVAN.Data.DBUtility
             {
                 switch (AppSite.Instance.DataType)
                 {
-                    case DataType.OleDb:
+                    case DataType.Access:
                         return DbHelperOleDb.connectionString;
-                    case DataType.MsSqlServer:
+                    case DataType.SqlServer:
                         // Parsing runs only while Server is empty, so if parsing leaves it empty
                         // the parse repeats on every read.
                         if (string.IsNullOrEmpty(Server)) DbHelperSQL.GetDatabaseAddress(DbHelperSQL.connectionString, out IsTrustedConnection, out Server, out DataBase, out UserId, out Password);

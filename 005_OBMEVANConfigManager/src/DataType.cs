@@ -1,0 +1,11 @@
+namespace OBMEVAN.ConfigManager
+{
+    /// <summary>
+    /// 数据库类型
+    /// </summary>
+    public enum DataType
+    {
+        Access = 0,
+        SqlServer = 1
+    }
+}

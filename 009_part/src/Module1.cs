@@ -1,0 +1,5 @@
+
+static class Module1
+{
+    public static bool m_bCreateInstance;
+}
