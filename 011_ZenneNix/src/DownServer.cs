@@ -219,8 +219,9 @@ namespace ZenneNix
                         }
                     }
                     // The size passed to OnStart is replaced with the size shared by the accepted
-                    // saved chunks.
-                    DownFileServer.m_helper.RangeSize = rangsize;
+                    // saved chunks, when any was accepted.
+                    if (rangsize > 0)
+                        DownFileServer.m_helper.RangeSize = rangsize;
                 }
             }
         }

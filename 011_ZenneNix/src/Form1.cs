@@ -85,6 +85,25 @@ namespace ZenneNix
             }
             else
             {
+                // 全部下载完成: install every file; if one fails, put back those already installed.
+                System.Collections.Generic.List<FileModel> copied = new System.Collections.Generic.List<FileModel>();
+                for (int i = 0; i < m_upinfo.FileList.Count; i++)
+                {
+                    if (!FileHelper.CopyFile(m_upinfo.FileList[i]))
+                    {
+                        for (int j = 0; j < copied.Count; j++)
+                        {
+                            FileHelper.BackFile(copied[j]);
+                        }
+                        lb_info.Text = "install failed: " + m_upinfo.FileList[i].FileName;
+                        return;
+                    }
+                    copied.Add(m_upinfo.FileList[i]);
+                }
+                AppSite.Instance.Ver = m_upinfo.Ver;
+                AppSite.Instance.Save();
+                FileHelper.DeleteDownFileInfos();
+                FileHelper.DeleteFileModels();
                 lb_info.Text = "finish";
                 // Handlers are detached once the download reports finished.
                 down.FilishEvent -= down_FilishEvent;
