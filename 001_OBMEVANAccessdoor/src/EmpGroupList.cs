@@ -81,16 +81,16 @@ namespace OBMEVAN.Access.door
             });
 
             ChangeSkin();
-            DevExpressHelper.InitImageList(gridView1, "colCheck");
+            DevExpressHelper.InitImageList(gridView1, "colCheck_Emp");
             DevExpressHelper.InitImageList(grd_mainView, "column_check");
             // The last-name column is hidden when the interface language is zh-CHS.
-            if (ConfigManager.initLang.Lang == "zh-CHS")
+            if (global::Utils.LanguageHelper.Lang == "zh-CHS")
             {
                 colLastName.Visible = false;
             }
             // LocaleForm runs after the captions are set in InitializeComponent and replaces them
             // with the active language.
-            ConfigManager.initLang.LocaleForm(this, this.Name);
+            global::Utils.LanguageHelper.LocaleForm(this, this.Name);
         }
 
         private void ChangeSkin()
@@ -171,7 +171,7 @@ namespace OBMEVAN.Access.door
             try
             {
                 //读取初始化值
-                Dictionary<string, Dictionary<string, string>> gender = ConfigManager.initLang.GetComboxInfo("gender");
+                Dictionary<string, Dictionary<string, string>> gender = global::Utils.LanguageHelper.GetComboxInfo("gender");
                 if (gender == null || gender.Count == 0)
                 {
                     //若配置文件没有可用的初始值，则赋值后续使用到的值，同时保存到配置文件中
@@ -182,9 +182,9 @@ namespace OBMEVAN.Access.door
                     keyValue.Add("M", "男");
                     keyValue.Add("F", "女");
                     gender.Add("0", keyValue);
-                    ConfigManager.initLang.SetComboxInfo("gender", gender);
+                    global::Utils.LanguageHelper.SetComboxInfo("gender", gender);
                     //保存在配置文件中
-                    ConfigManager.initLang.Save();
+                    global::Utils.LanguageHelper.Save();
                 }
 
                 //处理显示使用的内容
@@ -361,7 +361,7 @@ namespace OBMEVAN.Access.door
                 // toolbar button.
                 if (!_isDoubleClick)
                 {
-                    SysDialogs.ShowWarningMessage(ConfigManager.ShowMsgInfos.GetInfo("SNoData", "没有要处理的记录"));
+                    SysDialogs.ShowWarningMessage(global::Utils.ShowMsgInfos.GetInfo("SNoData", "没有要处理的记录"));
                 }
 
                 bolIsEditing = false;
@@ -385,7 +385,7 @@ namespace OBMEVAN.Access.door
             {
                 if (!_isDoubleClick)
                 {
-                    SysDialogs.ShowWarningMessage(ConfigManager.ShowMsgInfos.GetInfo("SSelectEditData", "请选择要编辑的记录"));
+                    SysDialogs.ShowWarningMessage(global::Utils.ShowMsgInfos.GetInfo("SSelectEditData", "请选择要编辑的记录"));
                 }
 
                 bolIsEditing = false;
@@ -395,7 +395,7 @@ namespace OBMEVAN.Access.door
             {
                 if (!_isDoubleClick)
                 {
-                    SysDialogs.ShowWarningMessage(ConfigManager.ShowMsgInfos.GetInfo("SOnlySelectOneData", "进行该操作只能选择一条记录"));
+                    SysDialogs.ShowWarningMessage(global::Utils.ShowMsgInfos.GetInfo("SOnlySelectOneData", "进行该操作只能选择一条记录"));
                 }
                 bolIsEditing = false;
                 return;
@@ -430,18 +430,18 @@ namespace OBMEVAN.Access.door
             {
                 if (dtGroup == null || dtGroup.Rows.Count <= 0)
                 {
-                    SysDialogs.ShowWarningMessage(ConfigManager.ShowMsgInfos.GetInfo("SNoData", "没有要处理的记录"));
+                    SysDialogs.ShowWarningMessage(global::Utils.ShowMsgInfos.GetInfo("SNoData", "没有要处理的记录"));
                     return;
                 }
                 // Deletion works on the checked rows and never on the focused row.
                 DataRow[] drSelected = dtGroup.Select("check=true");
                 if (drSelected == null || drSelected.Length <= 0)
                 {
-                    SysDialogs.ShowWarningMessage(ConfigManager.ShowMsgInfos.GetInfo("SSelectDeleteData", "请选择要删除的记录"));
+                    SysDialogs.ShowWarningMessage(global::Utils.ShowMsgInfos.GetInfo("SSelectDeleteData", "请选择要删除的记录"));
                     return;
                 }
 
-                if (SysDialogs.ShowQueseMessage(ConfigManager.ShowMsgInfos.GetInfo("SIsDeleteData", "确定要删除选定的记录?"), MessageBoxButtons.OKCancel, MessageBoxDefaultButton.Button1) != DialogResult.OK)
+                if (SysDialogs.ShowQueseMessage(global::Utils.ShowMsgInfos.GetInfo("SIsDeleteData", "确定要删除选定的记录?"), MessageBoxButtons.OKCancel, MessageBoxDefaultButton.Button1) != DialogResult.OK)
                 {
                     return;
                 }
@@ -484,7 +484,7 @@ namespace OBMEVAN.Access.door
                             if (lstmcGroup != null && lstmcGroup.Count > 0)
                             {
                                 //开门组合中已使用该组中人员 请先删除开门组合
-                                m_wait.ShowInfos(ConfigManager.ShowMsgInfos.GetInfo("EmpGroup", "人员组") + ": " + drSelected[k][1].ToString() + " " + ConfigManager.ShowMsgInfos.GetInfo("Used", "已使用") + ", " + ConfigManager.ShowMsgInfos.GetInfo("DeleteMCSetFirst", "请先删除开门组合。"));
+                                m_wait.ShowInfos(global::Utils.ShowMsgInfos.GetInfo("EmpGroup", "人员组") + ": " + drSelected[k]["group_name"].ToString() + " " + global::Utils.ShowMsgInfos.GetInfo("Used", "已使用") + ", " + global::Utils.ShowMsgInfos.GetInfo("DeleteMCSetFirst", "请先删除开门组合。"));
                                 // The bar is set to 100 while other selected groups may still be
                                 // processed after this one, so later progress calls move it back.
                                 m_wait.ShowProgress(100);
@@ -536,13 +536,13 @@ namespace OBMEVAN.Access.door
                                 Invoke(new MethodInvoker(() =>
                                 {
                                     m_wait.ShowProgress(40);
-                                    m_wait.ShowInfos(ConfigManager.ShowMsgInfos.GetInfo("SaveLevelInfoWaiting", "开始生成命令，时间可能比较长，请稍等..."));
+                                    m_wait.ShowInfos(global::Utils.ShowMsgInfos.GetInfo("SaveLevelInfoWaiting", "开始生成命令，时间可能比较长，请稍等..."));
                                 }));
                             }
                             else
                             {
                                 m_wait.ShowProgress(40);
-                                m_wait.ShowInfos(ConfigManager.ShowMsgInfos.GetInfo("SaveLevelInfoWaiting", "开始生成命令，时间可能比较长，请稍等..."));
+                                m_wait.ShowInfos(global::Utils.ShowMsgInfos.GetInfo("SaveLevelInfoWaiting", "开始生成命令，时间可能比较长，请稍等..."));
                             }
 
                             MachinesBll machineBll = new MachinesBll(MainForm._ia);
@@ -597,7 +597,7 @@ namespace OBMEVAN.Access.door
                             // and pushed. If a device call throws, the group and its rows stay,
                             // and the catch shows the error.
                             groupBll.Delete(GroupId);
-                            m_wait.ShowInfos(ConfigManager.ShowMsgInfos.GetInfo("EmpGroup", "人员组") + ": " + drSelected[k][1].ToString() + " " + ConfigManager.ShowMsgInfos.GetInfo("SOperationSuccess", "操作成功"));
+                            m_wait.ShowInfos(global::Utils.ShowMsgInfos.GetInfo("EmpGroup", "人员组") + ": " + drSelected[k]["group_name"].ToString() + " " + global::Utils.ShowMsgInfos.GetInfo("SOperationSuccess", "操作成功"));
                         }
                         // When every selected group was skipped, nothing changed, so FrmShowUpdata
                         // is not shown.
@@ -611,7 +611,7 @@ namespace OBMEVAN.Access.door
                                 grd_view.DataSource = null;
                                 LoadAllEmpGroup();
                                 m_wait.ShowProgress(100);
-                                m_wait.ShowInfos(ConfigManager.ShowMsgInfos.GetInfo("SOperationSuccess", "操作成功"));
+                                m_wait.ShowInfos(global::Utils.ShowMsgInfos.GetInfo("SOperationSuccess", "操作成功"));
                                 if (!Nodel) FrmShowUpdata.Instance.ShowEx();
                             }));
                         }
@@ -620,7 +620,7 @@ namespace OBMEVAN.Access.door
                             grd_view.DataSource = null;
                             LoadAllEmpGroup();
                             m_wait.ShowProgress(100);
-                            m_wait.ShowInfos(ConfigManager.ShowMsgInfos.GetInfo("SOperationSuccess", "操作成功"));
+                            m_wait.ShowInfos(global::Utils.ShowMsgInfos.GetInfo("SOperationSuccess", "操作成功"));
                             if (!Nodel) FrmShowUpdata.Instance.ShowEx();
                         }
 
@@ -910,13 +910,13 @@ namespace OBMEVAN.Access.door
                                     Invoke(new MethodInvoker(()=>
                                         {
                                             m_wait.ShowProgress(40);
-                                            m_wait.ShowInfos(ConfigManager.ShowMsgInfos.GetInfo("SaveLevelInfoWaiting", "开始生成命令，时间可能比较长，请稍等..."));
+                                            m_wait.ShowInfos(global::Utils.ShowMsgInfos.GetInfo("SaveLevelInfoWaiting", "开始生成命令，时间可能比较长，请稍等..."));
                                         }));
                                 }
                                 else
                                 {
                                     m_wait.ShowProgress(40);
-                                    m_wait.ShowInfos(ConfigManager.ShowMsgInfos.GetInfo("SaveLevelInfoWaiting", "开始生成命令，时间可能比较长，请稍等..."));
+                                    m_wait.ShowInfos(global::Utils.ShowMsgInfos.GetInfo("SaveLevelInfoWaiting", "开始生成命令，时间可能比较长，请稍等..."));
                                 }
 
                                 MachinesBll machineBll = new MachinesBll(MainForm._ia);
@@ -993,7 +993,7 @@ namespace OBMEVAN.Access.door
                                             gridControl1.DataSource = null;
                                             LoadGroupEmp(selectid);
                                             m_wait.ShowProgress(100);
-                                            m_wait.ShowInfos(ConfigManager.ShowMsgInfos.GetInfo("SOperationSuccess", "操作成功"));
+                                            m_wait.ShowInfos(global::Utils.ShowMsgInfos.GetInfo("SOperationSuccess", "操作成功"));
                                             FrmShowUpdata.Instance.ShowEx();
                                         }));
                                 }
@@ -1002,7 +1002,7 @@ namespace OBMEVAN.Access.door
                                     gridControl1.DataSource = null;
                                     LoadGroupEmp(selectid);
                                     m_wait.ShowProgress(100);
-                                    m_wait.ShowInfos(ConfigManager.ShowMsgInfos.GetInfo("SOperationSuccess", "操作成功"));
+                                    m_wait.ShowInfos(global::Utils.ShowMsgInfos.GetInfo("SOperationSuccess", "操作成功"));
                                     FrmShowUpdata.Instance.ShowEx();
                                 }
                             }
@@ -1060,13 +1060,13 @@ namespace OBMEVAN.Access.door
 
                 if (dtEmp == null || dtEmp.Rows.Count <= 0)
                 {
-                    SysDialogs.ShowWarningMessage(ConfigManager.ShowMsgInfos.GetInfo("SNoData", "没有要处理的记录"));
+                    SysDialogs.ShowWarningMessage(global::Utils.ShowMsgInfos.GetInfo("SNoData", "没有要处理的记录"));
                     return;
                 }
                 DataRow[] drSelected = dtEmp.Select("check=true");
                 if (drSelected == null || drSelected.Length <= 0)
                 {
-                    SysDialogs.ShowWarningMessage(ConfigManager.ShowMsgInfos.GetInfo("SSelectDeleteData", "请选择要删除的记录"));
+                    SysDialogs.ShowWarningMessage(global::Utils.ShowMsgInfos.GetInfo("SSelectDeleteData", "请选择要删除的记录"));
                     return;
                 }
 
@@ -1086,14 +1086,14 @@ namespace OBMEVAN.Access.door
                     // against dtEmp.Rows.Count minus the checked rows.
                     if (machineAfterOpenCount > (dtEmp.Rows.Count - drSelected.Length))
                     {
-                        SysDialogs.ShowWarningMessage(ConfigManager.ShowMsgInfos.GetInfo("SSelectDeleteMaxData", "该记录正在使用中，选择要删除的记录不得超过使用的最大数量！"));
+                        SysDialogs.ShowWarningMessage(global::Utils.ShowMsgInfos.GetInfo("SSelectDeleteMaxData", "该记录正在使用中，选择要删除的记录不得超过使用的最大数量！"));
                         return;
                     }
                 }
 
                 // The member check above runs before the confirmation, so a refused removal never
                 // asks.
-                if (SysDialogs.ShowQueseMessage(ConfigManager.ShowMsgInfos.GetInfo("SIsDeleteData", "确定要删除选定的记录?"), MessageBoxButtons.OKCancel, MessageBoxDefaultButton.Button1) != DialogResult.OK)
+                if (SysDialogs.ShowQueseMessage(global::Utils.ShowMsgInfos.GetInfo("SIsDeleteData", "确定要删除选定的记录?"), MessageBoxButtons.OKCancel, MessageBoxDefaultButton.Button1) != DialogResult.OK)
                 {
                     return;
                 }
@@ -1173,13 +1173,13 @@ namespace OBMEVAN.Access.door
                             Invoke(new MethodInvoker(() =>
                                 {
                                     m_wait.ShowProgress(40);
-                                    m_wait.ShowInfos(ConfigManager.ShowMsgInfos.GetInfo("SaveLevelInfoWaiting", "开始生成命令，时间可能比较长，请稍等..."));
+                                    m_wait.ShowInfos(global::Utils.ShowMsgInfos.GetInfo("SaveLevelInfoWaiting", "开始生成命令，时间可能比较长，请稍等..."));
                                 }));
                         }
                         else
                         {
                             m_wait.ShowProgress(40);
-                            m_wait.ShowInfos(ConfigManager.ShowMsgInfos.GetInfo("SaveLevelInfoWaiting", "开始生成命令，时间可能比较长，请稍等..."));
+                            m_wait.ShowInfos(global::Utils.ShowMsgInfos.GetInfo("SaveLevelInfoWaiting", "开始生成命令，时间可能比较长，请稍等..."));
                         }
 
                         MachinesBll machineBll = new MachinesBll(MainForm._ia);
@@ -1244,7 +1244,7 @@ namespace OBMEVAN.Access.door
                                     // moved in the meantime.
                                     LoadGroupEmp(GroupId);
                                     m_wait.ShowProgress(100);
-                                    m_wait.ShowInfos(ConfigManager.ShowMsgInfos.GetInfo("SOperationSuccess", "操作成功"));
+                                    m_wait.ShowInfos(global::Utils.ShowMsgInfos.GetInfo("SOperationSuccess", "操作成功"));
                                     FrmShowUpdata.Instance.ShowEx();
                                 }));
                         }
@@ -1253,7 +1253,7 @@ namespace OBMEVAN.Access.door
                             gridControl1.DataSource = null;
                             LoadGroupEmp(GroupId);
                             m_wait.ShowProgress(100);
-                            m_wait.ShowInfos(ConfigManager.ShowMsgInfos.GetInfo("SOperationSuccess", "操作成功"));
+                            m_wait.ShowInfos(global::Utils.ShowMsgInfos.GetInfo("SOperationSuccess", "操作成功"));
                             FrmShowUpdata.Instance.ShowEx();
                         }
                     }

@@ -196,13 +196,12 @@ namespace OBMEVAN.Data.OleDbDAL
             OleDbParameter[] parameters = {
 					new OleDbParameter("@p_id", OleDbType.Integer,4)			};
             parameters[0].Value = id;
+            //删除人员
+            DbHelperOleDb.ExecuteSql("delete from acc_firstopen_emp where accfirstopen_id in (select id from acc_firstopen where timeseg_id=@p_id)", new OleDbParameter("@p_id", OleDbType.Integer, 4) { Value = id });
 
             int rows = DbHelperOleDb.ExecuteSql(strSql.ToString(), parameters);
             if (rows > 0)
             {
-                //删除人员
-                AccFirstOpenEmpDal dal = new AccFirstOpenEmpDal();
-                dal.DeleteByOpenID(id);
                 return true;
             }
             else
@@ -223,13 +222,12 @@ namespace OBMEVAN.Data.OleDbDAL
             OleDbParameter[] parameters = {
 					new OleDbParameter("@p_id", OleDbType.Integer,4)			};
             parameters[0].Value = id;
+            //删除人员
+            DbHelperOleDb.ExecuteSql("delete from acc_firstopen_emp where accfirstopen_id in (select id from acc_firstopen where door_id=@p_id)", new OleDbParameter("@p_id", OleDbType.Integer, 4) { Value = id });
 
             int rows = DbHelperOleDb.ExecuteSql(strSql.ToString(), parameters);
             if (rows > 0)
             {
-                //删除人员
-                AccFirstOpenEmpDal dal = new AccFirstOpenEmpDal();
-                dal.DeleteByOpenID(id);
                 return true;
             }
             else

@@ -30,7 +30,7 @@ namespace OBMEVAN.Data.OleDbDAL
         {
             StringBuilder strSql=new StringBuilder();
             strSql.Append("select id ");
-            strSql.Append(" FROM acc_levelset ");
+            strSql.Append(" FROM acc_holidays ");
             if (strdata.Trim() != "")
             {
                 strSql.Append(" where " + strdata);

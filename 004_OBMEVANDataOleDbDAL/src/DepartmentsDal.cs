@@ -252,24 +252,31 @@ namespace OBMEVAN.Data.OleDbDAL
 			}
 			if (dr["InheritParentSch"] != null && dr["InheritParentSch"].ToString()!="")
 			{
+				model.InheritParentSch=short.Parse(dr["InheritParentSch"].ToString());
 			}
 			if (dr["InheritDeptSch"] != null && dr["InheritDeptSch"].ToString()!="")
 			{
+				model.InheritDeptSch=short.Parse(dr["InheritDeptSch"].ToString());
 			}
 			if (dr["InheritDeptSchClass"] != null && dr["InheritDeptSchClass"].ToString()!="")
 			{
+				model.InheritDeptSchClass=short.Parse(dr["InheritDeptSchClass"].ToString());
 			}
 			if (dr["AutoSchPlan"] != null && dr["AutoSchPlan"].ToString()!="")
 			{
+				model.AutoSchPlan=short.Parse(dr["AutoSchPlan"].ToString());
 			}
 			if (dr["InLate"] != null && dr["InLate"].ToString()!="")
 			{
+				model.InLate=short.Parse(dr["InLate"].ToString());
 			}
 			if (dr["OutEarly"] != null && dr["OutEarly"].ToString()!="")
 			{
+				model.OutEarly=short.Parse(dr["OutEarly"].ToString());
 			}
 			if (dr["InheritDeptRule"] != null && dr["InheritDeptRule"].ToString()!="")
 			{
+				model.InheritDeptRule=short.Parse(dr["InheritDeptRule"].ToString());
 			}
 			if (dr["MinAutoSchInterval"] != null && dr["MinAutoSchInterval"].ToString()!="")
 			{
@@ -277,6 +284,7 @@ namespace OBMEVAN.Data.OleDbDAL
 			}
 			if (dr["RegisterOT"] != null && dr["RegisterOT"].ToString()!="")
 			{
+				model.RegisterOT=short.Parse(dr["RegisterOT"].ToString());
 			}
 			if (dr["DefaultSchId"] != null && dr["DefaultSchId"].ToString()!="")
 			{
@@ -284,12 +292,15 @@ namespace OBMEVAN.Data.OleDbDAL
 			}
 			if (dr["ATT"] != null && dr["ATT"].ToString()!="")
 			{
+				model.ATT=short.Parse(dr["ATT"].ToString());
 			}
 			if (dr["Holiday"] != null && dr["Holiday"].ToString()!="")
 			{
+				model.Holiday=short.Parse(dr["Holiday"].ToString());
 			}
 			if (dr["OverTime"] != null && dr["OverTime"].ToString()!="")
 			{
+				model.OverTime=short.Parse(dr["OverTime"].ToString());
 			}
 			if (dr["change_operator"] != null && dr["change_operator"].ToString()!="")
 			{
@@ -379,9 +390,9 @@ namespace OBMEVAN.Data.OleDbDAL
         public string GetDptCode(int DEPTID)
         {
             DataSet ds;
-            ds = DbHelperOleDb.Query("select DEPTNAME from DEPARTMENTS where DEPTID=" + DEPTID );
+            ds = DbHelperOleDb.Query("select code from DEPARTMENTS where DEPTID=" + DEPTID );
             if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
-                return ds.Tables[0].Rows[0]["DEPTNAME"].ToString();
+                return ds.Tables[0].Rows[0]["code"].ToString();
             else
                 return string.Empty;
         }

@@ -1,6 +1,7 @@
 using System;
 using OBMEVAN.Framework;
 using OBMEVAN.Data.OleDbDAL;
+using OBMEVAN.Data.SqlDbDAL;
 using OBMEVAN.Data.IDAL;
 using OBMEVAN.Data.DBUtility;
 using System.ComponentModel.Design;
@@ -121,6 +122,10 @@ namespace OBMEVAN.Data.OleDbDAL
                     this.Application.AddService(typeof(IDAL.ICustomReport), (object)customReport);
                     ReportFieldDAL reportField = new ReportFieldDAL();
                     this.Application.AddService(typeof(IDAL.IReportField), (object)reportField);
+                    BioTemplateDAL bioTemplateDAL = new BioTemplateDAL();
+                    this.Application.AddService(typeof(OBMEVAN.Data.IDAL.IBioTemplate), (object)bioTemplateDAL);
+                    AlarmLogDal alarmLogDal = new AlarmLogDal();
+                    this.Application.AddService(typeof(OBMEVAN.Data.IDAL.IAlarmLog), (object)alarmLogDal);
                     #endregion
                 }
             }

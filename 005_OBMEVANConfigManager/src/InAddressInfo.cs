@@ -30,7 +30,7 @@ namespace OBMEVAN.ConfigManager
                 m_dic.Add(411, "辅助输入7");
                 m_dic.Add(412, "辅助输入8");
 
-                System.Xml.XmlNode root = initLang.GetRootNode("InAddress");
+                System.Xml.XmlNode root = global::Utils.LanguageHelper.GetRootNode("InAddress");
                 if (root != null)
                 {
                     // Results go into a second dictionary because m_dic cannot be changed while it
@@ -38,7 +38,7 @@ namespace OBMEVAN.ConfigManager
                     Dictionary<int, string> newDic = new Dictionary<int, string>();
                     foreach (KeyValuePair<int, string> kp in m_dic)
                     {
-                        string strName = initLang.GetAddNodeValueByName(kp.Key.ToString(), root, false);
+                        string strName = global::Utils.LanguageHelper.GetAddNodeValueByName(kp.Key.ToString(), root, false);
                         if (!string.IsNullOrEmpty(strName))
                         {
                             newDic.Add(kp.Key, strName);
@@ -48,10 +48,10 @@ namespace OBMEVAN.ConfigManager
                             newDic.Add(kp.Key, kp.Value);
                             // Missing or empty labels are written back with the default, so the
                             // language file ends up listing every id.
-                            initLang.SetAddNodeValue(kp.Key.ToString(), kp.Value, root, false);
+                            global::Utils.LanguageHelper.SetAddNodeValue(kp.Key.ToString(), kp.Value, root, false);
                         }
                     }
-                    initLang.Save();
+                    global::Utils.LanguageHelper.Save();
                     foreach (KeyValuePair<int, string> kp in newDic)
                     {
                         m_dic[kp.Key] = kp.Value;
@@ -79,7 +79,7 @@ namespace OBMEVAN.ConfigManager
             else
             {
                 // An unknown id yields the localized unknown-error text, never null.
-                return ShowMsgInfos.GetInfo("SUnknownError", "未知错误");
+                return global::Utils.ShowMsgInfos.GetInfo("SUnknownError", "未知错误");
             }
         }
     }

@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.Text;
 using OBMEVAN.Data.IDAL;
 using OBMEVAN.Data.DBUtility;
+using OBMEVAN.Data.OleDbDAL;
 namespace OBMEVAN.Data.SqlDbDAL
 {
 	/// <summary>

@@ -22,5 +22,25 @@ public enum MachineDataStatusCode
 	RemainUserCount,
 	RemainAttRecordCount,
 	FaceTemplateCount = 21,
-	FaceTemplateCapacity
+	FaceTemplateCapacity,
+	/// <summary>
+	/// 指纹容量
+	/// </summary>
+	MAX_FP = TemplateCapacity,
+	/// <summary>
+	/// 指纹数
+	/// </summary>
+	FP = TemplateCount,
+	/// <summary>
+	/// 面部模板数
+	/// </summary>
+	FACE = FaceTemplateCount,
+	/// <summary>
+	/// 用户容量
+	/// </summary>
+	MAX_USER = UserCapacity,
+	/// <summary>
+	/// 辅助输入数
+	/// </summary>
+	AXU_IN_COUNT = 23
 }

@@ -30,6 +30,10 @@ namespace OBMEVAN.Data.Model.PullSDK
         /// <summary>
         /// Others sits apart at 200, leaving room between it and the combined modes.
         /// </summary>
-        Others = 200
+        Others = 200,
+        /// <summary>
+        /// 未知的验证方式
+        /// </summary>
+        UNKNOW = 255
     }
 }

@@ -139,10 +139,9 @@ namespace OBMEVAN.MachinesManager
                             {
                                 head = arrayStr[0];
                             }
-                            // A first slice holding only the header yields no models; later slices
-                            // need at least two rows too, so a single trailing row in a later
-                            // slice is skipped.
-                            if (arrayStr != null && arrayStr.Length > 1)
+                            // A first slice holding only the header yields no models; a later
+                            // slice has no header, so one row there is a model too.
+                            if (arrayStr != null && arrayStr.Length > (headIsFirst ? 1 : 0))
                             {
                                 for (int i = headIsFirst ? 1 : 0; i < arrayStr.Length; i++)
                                 {

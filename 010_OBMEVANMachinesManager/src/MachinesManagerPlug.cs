@@ -77,6 +77,9 @@ namespace OBMEVAN.MachinesManager
 
                     FaceTempDal _FaceTemp = new FaceTempDal(Application);
                     Application.AddService(typeof(IFaceTemp), _FaceTemp);
+
+                    BioTemplateDal _BioTemplate = new BioTemplateDal(Application);
+                    Application.AddService(typeof(IBioTemplate), _BioTemplate);
                 }
             }
         }

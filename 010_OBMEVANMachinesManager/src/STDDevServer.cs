@@ -360,7 +360,7 @@ namespace OBMEVAN.MachinesManager
             if (ret >= 0)
                 objDevParam.MaxUserCount = nTemp;
 
-            ret = STD_Comm.GetDeviceStatus(MachineDataStatusCode.AXU_IN_COUNT, out nTemp);
+            ret = STD_Comm.GetDeviceStatus(MachineDataStatusCode.RegistedUserCount, out nTemp);
             if (ret >= 0)
                 objDevParam.UserCount = nTemp;
 
@@ -2358,7 +2358,8 @@ namespace OBMEVAN.MachinesManager
             {
                 // This handler runs under the instance lock, so subscribers of RTEvent must not
                 // wait on a thread that takes the same lock.
-                RTEvent(DevInfo, RTLog);
+                if (null != RTEvent)
+                    RTEvent(DevInfo, RTLog);
             }
         }
 

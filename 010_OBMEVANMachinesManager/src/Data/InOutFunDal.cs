@@ -16,7 +16,7 @@ namespace OBMEVAN.MachinesManager.Data
         /// <summary>
         /// Reads and writes the InOutFun table of input-to-output linkage rules.
         /// </summary>
-        public InOutFunDal(ZK.Framework.IApplication ia)
+        public InOutFunDal(OBMEVAN.Framework.IApplication ia)
             : base(ia)
         {
         }

@@ -220,7 +220,7 @@ namespace OBMEVAN.MachinesManager.Data
             {
                 System.Text.StringBuilder builder = new System.Text.StringBuilder();
                 // Deletes the single template that matches both the finger and the PIN.
-                builder.Append(@"FingerID=" + model.FingerID + "\t");
+                builder.Append(@"FingerID=" + (int)model.FingerID + "\t");
                 builder.Append(@"Pin=" + model.Pin);
 
                 try

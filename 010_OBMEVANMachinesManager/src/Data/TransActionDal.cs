@@ -15,7 +15,7 @@ namespace OBMEVAN.MachinesManager.Data
         /// <summary>
         /// Reads and writes the TransAction table of door access events.
         /// </summary>
-        public TransActionDal(ZK.Framework.IApplication ia)
+        public TransActionDal(OBMEVAN.Framework.IApplication ia)
             : base(ia)
         {
         }
@@ -157,14 +157,13 @@ namespace OBMEVAN.MachinesManager.Data
                 filter.Append("Cardno=" + model.Cardno + "\t");
                 filter.Append("DoorID=" + model.DoorID + "\t");
                 filter.Append("Pin=" + model.Pin + "\t");
-                // Delete filters use the enum names rather than the numbers Add writes, so these
-                // values may not match stored rows.
-                filter.Append("EventType=" + model.EventType + "\t");
+                // Enums are sent as the numbers Add writes.
+                filter.Append("EventType=" + (int)model.EventType + "\t");
                 filter.Append("InOutState=" + model.InOutState + "\t");
                 filter.Append("Time_second=" + model.Time_second + "\t");
                 // Matching needs every field, so a record is removed only when all of them equal
                 // the stored values.
-                filter.Append("Verified=" + model.Verified);
+                filter.Append("Verified=" + (int)model.Verified);
 
                 try
                 {
@@ -198,10 +197,10 @@ namespace OBMEVAN.MachinesManager.Data
                         filter.Append("Cardno=" + modelTmp.Cardno + "\t");
                         filter.Append("DoorID=" + modelTmp.DoorID + "\t");
                         filter.Append("Pin=" + modelTmp.Pin + "\t");
-                        filter.Append("EventType=" + modelTmp.EventType + "\t");
+                        filter.Append("EventType=" + (int)modelTmp.EventType + "\t");
                         filter.Append("InOutState=" + modelTmp.InOutState + "\t");
                         filter.Append("Time_second=" + modelTmp.Time_second + "\t");
-                        filter.Append("Verified=" + modelTmp.Verified + "\r\n");
+                        filter.Append("Verified=" + (int)modelTmp.Verified + "\r\n");
                     }
                 }
 

@@ -19,7 +19,7 @@ namespace OBMEVAN.MachinesManager.Data
         /// <summary>
         /// Reads and writes the UserAuthorize table, which links a Pin to a door and timezone.
         /// </summary>
-        public UserAuthorizeDal(ZK.Framework.IApplication ia)
+        public UserAuthorizeDal(OBMEVAN.Framework.IApplication ia)
             : base(ia)
         {
         }

@@ -7,6 +7,7 @@ using System.Data;
 using OBMEVAN.Data.Model;
 using OBMEVAN.Utils;
 using OBMEVAN.ConfigManager;
+using Utils;
 
 namespace OBMEVAN.MachinesManager.UDisk
 {

@@ -427,9 +427,9 @@ namespace Utils
                         UserControls.TextBoxX value = (UserControls.TextBoxX)filedInfo[i].GetValue(form);
                         SetControlTextByName(value, langtable);
                     }
-                    else if (typeof(Utils.UserControls.DateTimePickerX2) == filedInfo[i].FieldType)
+                    else if (typeof(global::UserControls.DateTimePickerX2) == filedInfo[i].FieldType)
                     {
-                        UserControls.DateTimePickerX2 value = (UserControls.DateTimePickerX2)filedInfo[i].GetValue(form);
+                        global::UserControls.DateTimePickerX2 value = (global::UserControls.DateTimePickerX2)filedInfo[i].GetValue(form);
                         // This field takes the global calendar mode rather than a text from the
                         // language file; a null field here throws and ends the loop through the
                         // catch.

@@ -8,7 +8,7 @@ using OBMEVAN.MachinesManager;
 
 namespace OBMEVAN.Access
 {
-    static class Program
+    public static class Program
     {
         /// <summary>
         /// Access 数据库文件名(程序目录下)

@@ -73,6 +73,20 @@ namespace DevExpress.XtraGrid.Views.Grid
             return drv == null ? null : drv.Row;
         }
 
+        /// <summary>
+        /// the column and row under a point of the grid control
+        /// </summary>
+        public GridHitInfo CalcHitInfo(System.Drawing.Point pt)
+        {
+            if (m_grid == null)
+            {
+                return new GridHitInfo(null, -1);
+            }
+            DataGridView.HitTestInfo hit = m_grid.HitTest(pt.X, pt.Y);
+            GridColumn column = hit.ColumnIndex >= 0 ? m_grid.Columns[hit.ColumnIndex].Tag as GridColumn : null;
+            return new GridHitInfo(column, hit.RowIndex);
+        }
+
         public DataRow GetFocusedDataRow()
         {
             return GetDataRow(m_focusedRowHandle);
@@ -82,6 +96,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             m_grid = grid.Grid;
             m_grid.CellPainting += Grid_CellPainting;
+            m_grid.CellFormatting += Grid_CellFormatting;
             m_grid.CurrentCellChanged += (sender, e) => UpdateFocusedRow();
             m_grid.DataBindingComplete += (sender, e) => UpdateFocusedRow();
             m_grid.CellClick += (sender, e) => RaiseClick();
@@ -103,17 +118,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 foreach (GridColumn column in Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex))
                 {
                     DataGridViewColumn gridColumn;
-                    RepositoryItemLookUpEdit lookUp = column.ColumnEdit as RepositoryItemLookUpEdit;
-                    if (lookUp != null && lookUp.DataSource != null)
-                    {
-                        DataGridViewComboBoxColumn combo = new DataGridViewComboBoxColumn();
-                        combo.DataSource = lookUp.DataSource;
-                        combo.ValueMember = lookUp.ValueMember;
-                        combo.DisplayMember = lookUp.DisplayMember;
-                        combo.DisplayStyle = DataGridViewComboBoxDisplayStyle.Nothing;
-                        gridColumn = combo;
-                    }
-                    else if (table != null && table.Columns.Contains(column.FieldName) && table.Columns[column.FieldName].DataType == typeof(bool))
+                    if (table != null && table.Columns.Contains(column.FieldName) && table.Columns[column.FieldName].DataType == typeof(bool))
                     {
                         gridColumn = new DataGridViewCheckBoxColumn();
                     }
@@ -148,6 +153,29 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (FocusedRowChanged != null)
             {
                 FocusedRowChanged(this, new FocusedRowChangedEventArgs(prev, handle));
+            }
+        }
+
+        /// <summary>
+        /// a look-up column shows the DisplayMember of the row whose ValueMember equals the cell's value
+        /// </summary>
+        private void Grid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            GridColumn column = e.ColumnIndex < 0 ? null : m_grid.Columns[e.ColumnIndex].Tag as GridColumn;
+            RepositoryItemLookUpEdit lookUp = column == null ? null : column.ColumnEdit as RepositoryItemLookUpEdit;
+            DataTable items = lookUp == null ? null : lookUp.DataSource as DataTable;
+            if (items == null || e.Value == null)
+            {
+                return;
+            }
+            foreach (DataRow item in items.Rows)
+            {
+                if (item[lookUp.ValueMember].ToString() == e.Value.ToString())
+                {
+                    e.Value = item[lookUp.DisplayMember].ToString();
+                    e.FormattingApplied = true;
+                    return;
+                }
             }
         }
 

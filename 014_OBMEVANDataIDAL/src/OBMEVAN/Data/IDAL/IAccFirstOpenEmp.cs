@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using OBMEVAN.Data.Model;
+namespace OBMEVAN.Data.IDAL
+{
+	/// <summary>
+	/// 接口层AccFirstOpenEmp
+	/// </summary>
+	public interface IAccFirstOpenEmp
+	{
+		#region  成员方法
+		/// <summary>
+		/// 得到最大ID
+		/// </summary>
+		int GetMaxId();
+		/// <summary>
+		/// 是否存在该记录
+		/// </summary>
+		bool Exists(int id);
+		/// <summary>
+		/// 增加一条数据
+		/// </summary>
+		int Add(List<AccFirstOpenEmp> list);
+		/// <summary>
+		/// 增加一条数据
+		/// </summary>
+		int Add(AccFirstOpenEmp model);
+		/// <summary>
+		/// 更新一条数据
+		/// </summary>
+		bool Update(AccFirstOpenEmp model);
+		/// <summary>
+		/// 删除一条数据
+		/// </summary>
+		bool Delete(int id);
+		bool DeleteByUserID(int uid);
+		bool DeleteByOpenID(int fid);
+		/// <summary>
+		/// 删除验证方式相关的用户
+		/// </summary>
+		bool DeleteByOpenIDAndUserList(int fid, string uidlist);
+		bool DeleteByUserAndOpenID(int uid, int fid);
+		/// <summary>
+		/// 批量删除数据
+		/// </summary>
+		bool Delete(string strWhere);
+		/// <summary>
+		/// 批量删除数据
+		/// </summary>
+		bool DeleteList(string idlist);
+		/// <summary>
+		/// 得到一个对象实体
+		/// </summary>
+		AccFirstOpenEmp DataConvert(DataRow dr);
+		/// <summary>
+		/// 得到一个对象实体
+		/// </summary>
+		AccFirstOpenEmp GetModel(int id);
+		/// <summary>
+		/// 获得数据列表
+		/// </summary>
+		DataSet GetList(string strWhere);
+		void InitTable();
+		#endregion  成员方法
+	}
+}

@@ -1,0 +1,9 @@
+namespace OBMEVAN.Data.IDAL
+{
+	/// <summary>
+	/// 接口层AuthGroupPermissions
+	/// </summary>
+	public interface IAuthGroupPermissions
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace OBMEVAN.Data.IDAL
+{
+	/// <summary>
+	/// 接口层FingerVein
+	/// </summary>
+	public interface IFingerVein
+	{
+	}
+}

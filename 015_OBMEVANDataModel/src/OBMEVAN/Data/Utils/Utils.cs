@@ -1,0 +1,3 @@
+namespace OBMEVAN.Data.Utils
+{
+}

@@ -1,0 +1,10 @@
+// Stand-in for the ADODB COM library (msado15.dll), which doesn't exist here: the base interface _Collection of its collections.
+namespace ADODB
+{
+    /// <summary>
+    /// Base interface of Fields; no member of it is called.
+    /// </summary>
+    public interface _Collection
+    {
+    }
+}
