@@ -35,29 +35,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public event FocusedRowChangedEventHandler FocusedRowChanged;
 
-        /// <summary>
-        /// index of the focused row, -1 when none
-        /// </summary>
-        public int FocusedRowHandle
-        {
-            get { return m_focusedRowHandle; }
-        }
-
-        /// <summary>
-        /// the column of the grid's current cell
-        /// </summary>
-        public GridColumn FocusedColumn
-        {
-            get
-            {
-                if (m_grid == null || m_grid.CurrentCell == null)
-                {
-                    return null;
-                }
-                return m_grid.Columns[m_grid.CurrentCell.ColumnIndex].Tag as GridColumn;
-            }
-        }
-
         public int RowCount
         {
             get { return m_grid == null ? 0 : m_grid.Rows.Count; }
@@ -148,11 +125,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 return;
             }
-            int prev = m_focusedRowHandle;
             m_focusedRowHandle = handle;
             if (FocusedRowChanged != null)
             {
-                FocusedRowChanged(this, new FocusedRowChangedEventArgs(prev, handle));
+                FocusedRowChanged(this, new FocusedRowChangedEventArgs());
             }
         }
 
