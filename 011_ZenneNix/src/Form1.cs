@@ -104,6 +104,8 @@ namespace ZenneNix
                 AppSite.Instance.Save();
                 FileHelper.DeleteDownFileInfos();
                 FileHelper.DeleteFileModels();
+                // The joined files and their backups are no longer needed once all are installed.
+                System.IO.Directory.Delete(System.IO.Path.GetDirectoryName(Application.ExecutablePath) + "\\updateDowns\\Files", true);
                 lb_info.Text = "finish";
                 // Handlers are detached once the download reports finished.
                 down.FilishEvent -= down_FilishEvent;
@@ -115,7 +117,8 @@ namespace ZenneNix
 
         private void btn_cancel_Click(object sender, EventArgs e)
         {
-
+            down.OnStop();
+            this.Close();
         }
     }
 }

@@ -57,11 +57,12 @@ namespace Backend.Tests
         string Record(string name) => Path.Combine(m_appDir, "updateDowns", "FileInfos", name);
 
         /// <summary>
-        /// Serves the files as version newVer, points AppSite at the stand-in, sets 1000-byte
+        /// Serves the files as version newVer over version newVer - 1, points AppSite at the stand-in, sets 1000-byte
         /// chunks and fetches the update info as Program.Main does.
         /// </summary>
         UpdateInfo Serve(int newVer, params (string Name, int Size)[] files)
         {
+            m_server?.Stop();
             Random random = new Random(newVer);
             foreach (var file in files)
             {
@@ -78,7 +79,7 @@ namespace Backend.Tests
             m_server.Start();
 
             AppSite site = AppSite.Instance;
-            site.Ver = 1000;
+            site.Ver = newVer - 1;
             site.GetFileUrl = "http://127.0.0.1:" + port + "/getfile";
             site.UpdateUrl = "http://127.0.0.1:" + port + "/update";
             DownFileServer.m_helper.Ver = site.Ver;
@@ -116,29 +117,56 @@ namespace Backend.Tests
                 File.ReadAllBytes(Path.Combine(m_appDir, "updateDowns", "Files", fileID + ".temp")));
         }
 
-        [Fact]
-        public void Ok_DownloadsAndInstallsBothFiles()
+        /// <summary>Shows Form1 as Program.Main does, clicks the button and pumps messages until the window closes or the label reads "finish".</summary>
+        static string RunForm(UpdateInfo info, string button)
         {
-            UpdateInfo info = Serve(1001, ("upd-a.bin", 4500), ("upd-b.bin", 3000));
-            Assert.Equal(2, info.FileList.Count);
-
             using (Form1 form = new Form1(info))
             {
                 form.Show();
                 Control label = form.Controls["lb_info"];
                 ((Button)form.Controls["btn_ok"]).PerformClick();
                 DateTime end = DateTime.Now.AddSeconds(30);
-                while (label.Text != "finish" && DateTime.Now < end)
+                while (!form.IsDisposed && label.Text != "finish" && DateTime.Now < end)
                 {
+                    if (button == "btn_cancel" && label.Text != "")
+                        ((Button)form.Controls[button]).PerformClick();
                     Application.DoEvents();
                     Thread.Sleep(10);
                 }
-                Assert.Equal("finish", label.Text);
+                return form.IsDisposed ? "closed" : label.Text;
             }
-            foreach (string name in m_served)
-                Assert.Equal(File.ReadAllBytes(Path.Combine(m_serverDir, name)), File.ReadAllBytes(Path.Combine(m_appDir, name)));
-            Assert.Equal(1001, new AppSite().Ver);
-            Assert.Empty(Directory.GetFiles(Path.Combine(m_appDir, "updateDowns", "FileInfos")));
+        }
+
+        [Fact]
+        public void Ok_InstallsEachLaterVersionOfTheSameFiles()
+        {
+            foreach (int ver in new[] { 1001, 1002, 1003 })
+            {
+                UpdateInfo info = Serve(ver, ("upd-a.bin", 4500), ("upd-b.bin", 3000));
+                Assert.Equal(2, info.FileList.Count);
+
+                Assert.Equal("finish", RunForm(info, "btn_ok"));
+                foreach (string name in m_served)
+                    Assert.Equal(File.ReadAllBytes(Path.Combine(m_serverDir, name)), File.ReadAllBytes(Path.Combine(m_appDir, name)));
+                Assert.Equal(ver, new AppSite().Ver);
+                Assert.Empty(Directory.GetFiles(Path.Combine(m_appDir, "updateDowns", "FileInfos")));
+            }
+        }
+
+        [Fact]
+        public void Cancel_StopsTheDownloadAndTheNextStartResumes()
+        {
+            UpdateInfo info = Serve(1001, ("upd-a.bin", 2000000));
+
+            Assert.Equal("closed", RunForm(info, "btn_cancel"));
+            int kept = Directory.GetFiles(Path.Combine(m_appDir, "updateDowns", "FileInfos")).Length;
+            Thread.Sleep(500);
+            Assert.Equal(kept, Directory.GetFiles(Path.Combine(m_appDir, "updateDowns", "FileInfos")).Length);
+            Assert.InRange(kept, 1, 1999);
+
+            Assert.Equal(2000 - kept, Download(DownFileServer.m_helper.GetUpdateInfo().FileList, out Exception error).Count);
+            Assert.Null(error);
+            AssertJoined(1, "upd-a.bin");
         }
 
         [Fact]
