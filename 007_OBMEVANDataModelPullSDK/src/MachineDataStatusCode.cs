@@ -38,9 +38,5 @@ public enum MachineDataStatusCode
 	/// <summary>
 	/// 用户容量
 	/// </summary>
-	MAX_USER = UserCapacity,
-	/// <summary>
-	/// 辅助输入数
-	/// </summary>
-	AXU_IN_COUNT = 23
+	MAX_USER = UserCapacity
 }

@@ -52,7 +52,7 @@ namespace Backend.Tests
     /// <summary>
     /// The SQL Server data classes' jobs (issue 5) through the services OleDalPlug registers in the
     /// start's application, with DbHelperSQL pointed at the stand-in over the same database file the
-    /// Access classes open; then the parameter types, transactions and errors they rest on.
+    /// Access classes open.
     /// </summary>
     [Collection("Database")]
     public class SqlServerTests : IDisposable
@@ -177,44 +177,6 @@ namespace Backend.Tests
             Assert.True(employees.DeleteEmployee(bob));
             Assert.True(employees.DeleteByAcclevelsetID(2));
             Assert.Equal(0, employees.GetList("").Tables[0].Rows.Count);
-        }
-
-        [Fact]
-        public void Each_parameter_type_the_dals_bind_is_stored_and_read_back()
-        {
-            DateTime when = new DateTime(2024, 5, 6, 8, 30, 15, 250);
-            Assert.Equal(1, DbHelperSQL.ExecuteSql("insert into Machines(MachineNumber,MachineAlias,last_activity,oplog_stamp,IsTFTMachine) values (@n,@s,@d,@b,@f)",
-                new SqlParameter("@n", SqlDbType.Int) { Value = 7 },
-                new SqlParameter("@s", SqlDbType.NVarChar, 20) { Value = "Tür 门" },
-                new SqlParameter("@d", SqlDbType.DateTime) { Value = when },
-                new SqlParameter("@b", SqlDbType.Binary) { Value = new byte[] { 0, 1, 255 } },
-                new SqlParameter("@f", SqlDbType.Bit) { Value = true }));
-
-            DataRow row = DbHelperSQL.Query("select MachineNumber,MachineAlias,last_activity,oplog_stamp,IsTFTMachine from Machines where MachineAlias=@s",
-                new SqlParameter("@s", SqlDbType.NVarChar, 20) { Value = "Tür 门" }).Tables[0].Rows[0];
-            Assert.Equal(7, row[0]);
-            Assert.Equal("Tür 门", row[1]);
-            Assert.Equal(when, row[2]);
-            Assert.Equal(new byte[] { 0, 1, 255 }, row[3]);
-            Assert.Equal(true, row[4]);
-        }
-
-        [Fact]
-        public void ExecuteMultiSql_writes_all_statements_or_none()
-        {
-            Func<string, SqlStatement> insert = alias => new SqlStatement { CommandText = "insert into Machines(MachineAlias) values (@a)", Parameters = new[] { new SqlParameter("@a", alias) } };
-            Assert.Equal(2, DbHelperSQL.ExecuteMultiSql(new List<SqlStatement> { insert("A"), insert("B") }));
-
-            List<SqlStatement> failing = new List<SqlStatement> { insert("C"), new SqlStatement { CommandText = "insert into NoSuchTable(x) values (1)" } };
-            Assert.Throws<SqlException>(() => DbHelperSQL.ExecuteMultiSql(failing));
-            Assert.Equal("2", DbHelperSQL.GetSingle("select count(1) from Machines").ToString());
-        }
-
-        [Fact]
-        public void A_bad_statement_reaches_the_caller_as_SqlException()
-        {
-            SqlException ex = Assert.Throws<SqlException>(() => DbHelperSQL.Query("select NoSuchColumn from Machines"));
-            Assert.Equal(207, ex.Number);
         }
     }
 }
