@@ -136,7 +136,7 @@ namespace Backend.Tests
                 users.Rows[0]["check"] = true;
                 ((Button)f.Controls["btnOK"]).PerformClick();
             }, () => Call("btnAddEmp_Click"));
-            Pump(() => !WaitForm.Instance.Visible);
+            Pump(() => WaitForm.Instance.ControlBox);
 
             Assert.Equal(new[] { "SelectedMultiPersonnelForm" }, m_dialogs);
             Assert.Equal(1, Convert.ToInt32(DbHelperOleDb.GetSingle("select morecard_group_id from USERINFO where USERID=5")));
@@ -170,6 +170,7 @@ namespace Backend.Tests
             Assert.Equal(1, Convert.ToInt32(DbHelperOleDb.GetSingle("select count(*) from acc_morecardempgroup where id=1")));
             Assert.Equal(3, Convert.ToInt32(DbHelperOleDb.GetSingle("select count(*) from USERINFO where morecard_group_id=1")));
             Assert.Null(DeviceUser(0, "1"));
+            Assert.True(WaitForm.Instance.Visible);
             Assert.Contains("Managers", WaitInfos());
             Assert.False(FrmShowUpdata.Instance.Visible);
         }
@@ -231,12 +232,13 @@ namespace Backend.Tests
         }
 
         /// <summary>
-        /// runs a handler that asks for confirmation (answered OK) and then works on a worker thread
+        /// runs a handler that asks for confirmation (answered OK) and then works on a worker thread,
+        /// until the progress window can be closed
         /// </summary>
         private void RunJob(string handler)
         {
             Answer(f => f.DialogResult = DialogResult.OK, () => Call(handler));
-            Pump(() => !WaitForm.Instance.Visible);
+            Pump(() => WaitForm.Instance.ControlBox);
         }
 
         /// <summary>

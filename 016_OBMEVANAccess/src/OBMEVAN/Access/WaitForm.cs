@@ -86,11 +86,15 @@ namespace OBMEVAN.Access
                 return;
             }
             m_infos.Clear();
+            this.ControlBox = false;
+            // 隐藏过的窗体再显示时重新置顶 (Mono 隐藏窗体时丢失置顶)
+            this.TopMost = false;
+            this.TopMost = true;
             this.Show();
         }
 
         /// <summary>
-        /// 隐藏窗体
+        /// 结束处理: clear 时清空并隐藏; 否则保留信息和进度, 由用户关闭窗体
         /// </summary>
         public void HideEx(bool clear)
         {
@@ -103,8 +107,25 @@ namespace OBMEVAN.Access
             {
                 m_infos.Clear();
                 m_progress.Value = 0;
+                this.Hide();
             }
-            this.Hide();
+            else
+            {
+                this.ControlBox = true;
+            }
+        }
+
+        /// <summary>
+        /// 用户关闭时只隐藏, 窗体留待下次使用
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                this.Hide();
+            }
         }
     }
 }
