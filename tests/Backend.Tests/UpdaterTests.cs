@@ -117,18 +117,19 @@ namespace Backend.Tests
                 File.ReadAllBytes(Path.Combine(m_appDir, "updateDowns", "Files", fileID + ".temp")));
         }
 
-        /// <summary>Shows Form1 as Program.Main does, clicks the button and pumps messages until the window closes or the label reads "finish".</summary>
+        /// <summary>Shows Form1 as Program.Main does, clicks OK, then the button once the label shows a first chunk, and pumps messages until the window closes or the label reads "finish".</summary>
         static string RunForm(UpdateInfo info, string button)
         {
             using (Form1 form = new Form1(info))
             {
                 form.Show();
                 Control label = form.Controls["lb_info"];
+                string before = label.Text;
                 ((Button)form.Controls["btn_ok"]).PerformClick();
                 DateTime end = DateTime.Now.AddSeconds(30);
                 while (!form.IsDisposed && label.Text != "finish" && DateTime.Now < end)
                 {
-                    if (button == "btn_cancel" && label.Text != "")
+                    if (button == "btn_cancel" && label.Text != before)
                         ((Button)form.Controls[button]).PerformClick();
                     Application.DoEvents();
                     Thread.Sleep(10);
