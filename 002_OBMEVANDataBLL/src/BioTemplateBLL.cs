@@ -525,25 +525,25 @@ namespace OBMEVAN.Data.BLL
                     if (fpTmp.BITMAPPICTURE3.Length > 0)
                     {
                         model.FpTmpV9To2Biotemplate(fpTmp);
-                        Update(model);
+                        if (Update(model)) iRet++;
                     }
                     if (fpTmp.BITMAPPICTURE4.Length > 0)
                     {
                         model.FpTmpV9To2Biotemplate(fpTmp);
-                        Update(model);
+                        if (Update(model)) iRet++;
                     }
                 }
                 else if (o is OBMEVAN.Data.Model.FingerVein)
                 {
                     OBMEVAN.Data.Model.FingerVein fv = (OBMEVAN.Data.Model.FingerVein)o;
                     model.FingerVeinToBiotemplate(fv);
-                    Update(model);
+                    if (Update(model)) iRet++;
                 }
                 else if (o is OBMEVAN.Data.Model.FaceTemp)
                 {
                     OBMEVAN.Data.Model.FaceTemp fv = (OBMEVAN.Data.Model.FaceTemp)o;
                     model.FaceTmpToBiotemplate(fv);
-                    Update(model);
+                    if (Update(model)) iRet++;
                 }
             }
             return iRet;
