@@ -583,6 +583,7 @@ namespace OBMEVAN.Utils.ITables
                         else
                         {
                             Row = RowIsGrouped;
+                            Rows[RowIsGrouped][Column].Visible = true;
                             Rows[RowIsGrouped][Column].RowSpan = 1;
                         }
                     }
