@@ -217,6 +217,16 @@ namespace OBMEVAN.Utils.ITables
                     nextrow.Y = rowY;
                     rowY = rowY + nextrow[0].CellHeight;
                 }
+                if (row == _selectRow)
+                {
+                    _selectRow = null;
+                    _selectIndex = -1;
+                    _currSelectCell = null;
+                }
+                else if (index < _selectIndex)
+                {
+                    _selectIndex--;
+                }
                 // The removed row's cells are cleared before it leaves the list.
                 row.Clear();
                 _rows.RemoveAt(index);
@@ -256,6 +266,9 @@ namespace OBMEVAN.Utils.ITables
                 }
             }
             _rows.Clear();
+            _selectRow = null;
+            _selectIndex = -1;
+            _currSelectCell = null;
         }
 
         public int Count
