@@ -128,7 +128,8 @@ namespace OBMEVAN.Data.OleDbDAL
 			strSql.Append("action_type=@p_action_type,");
 			strSql.Append("delay_time=@p_delay_time,");
 			strSql.Append("video_linkageio_id=@p_video_linkageio_id,");
-			strSql.Append("lchannel_num=@p_lchannel_num");
+			strSql.Append("lchannel_num=@p_lchannel_num,");
+			strSql.Append("status=@p_status");
 			strSql.Append(" where id=@p_id");
 			OleDbParameter[] parameters = {
 					new OleDbParameter("@p_change_operator", OleDbType.VarChar,50),
@@ -149,8 +150,8 @@ namespace OBMEVAN.Data.OleDbDAL
 					new OleDbParameter("@p_delay_time", OleDbType.Integer,4),
 					new OleDbParameter("@p_video_linkageio_id", OleDbType.Integer,4),
 					new OleDbParameter("@p_lchannel_num", OleDbType.Integer,4),
-					new OleDbParameter("@p_id", OleDbType.Integer,4),
-					new OleDbParameter("@p_status", OleDbType.Integer,4)};
+					new OleDbParameter("@p_status", OleDbType.Integer,4),
+					new OleDbParameter("@p_id", OleDbType.Integer,4)};
 			parameters[0].Value = model.change_operator;
 			parameters[1].Value = model.change_time;
 			parameters[2].Value = model.create_operator;
@@ -169,8 +170,8 @@ namespace OBMEVAN.Data.OleDbDAL
 			parameters[15].Value = model.delay_time;
             parameters[16].Value = model.video_linkageio_id;
             parameters[17].Value = model.lchannel_num;
-			parameters[18].Value = model.id;
-			parameters[19].Value = model.status;
+			parameters[18].Value = model.status;
+			parameters[19].Value = model.id;
 
             int n = DbHelperOleDb.ExecuteSql(strSql.ToString(), parameters);
             if (n > 0)
