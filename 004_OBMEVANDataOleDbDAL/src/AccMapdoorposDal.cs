@@ -96,7 +96,8 @@ namespace OBMEVAN.Data.OleDbDAL
             strSql.Append("map_id=@p_map_id,");
             strSql.Append("[width]=@p_width,");
             strSql.Append("[left]=@p_left,");
-            strSql.Append("[top]=@p_top");
+            strSql.Append("[top]=@p_top,");
+            strSql.Append("status=@p_status");
             strSql.Append(" where [id]=@p_id");
             OleDbParameter[] parameters = {
 					new OleDbParameter("@p_change_operator", OleDbType.VarChar,50),
@@ -110,8 +111,8 @@ namespace OBMEVAN.Data.OleDbDAL
 					new OleDbParameter("@p_width", OleDbType.Integer,4),
 					new OleDbParameter("@p_left", OleDbType.Integer,4),
 					new OleDbParameter("@p_top", OleDbType.Integer,4),
-					new OleDbParameter("@p_id", OleDbType.Integer,4),
-					new OleDbParameter("@p_status", OleDbType.Integer,4)};
+					new OleDbParameter("@p_status", OleDbType.Integer,4),
+					new OleDbParameter("@p_id", OleDbType.Integer,4)};
             parameters[0].Value = model.change_operator;
             parameters[1].Value = model.change_time;
             parameters[2].Value = model.create_operator;
@@ -123,8 +124,8 @@ namespace OBMEVAN.Data.OleDbDAL
             parameters[8].Value = model.width;
             parameters[9].Value = model.left;
             parameters[10].Value = model.top;
-            parameters[11].Value = model.id;
-            parameters[12].Value = model.status;
+            parameters[11].Value = model.status;
+            parameters[12].Value = model.id;
 
             int rows = DbHelperOleDb.ExecuteSql(strSql.ToString(), parameters);
             if (rows > 0)
@@ -315,7 +316,7 @@ namespace OBMEVAN.Data.OleDbDAL
 
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select  ");
-            strSql.Append(" id,change_operator,change_time,create_operator,create_time,delete_operator,delete_time,status,map_door_id,map_id,width,left,top ");
+            strSql.Append(" id,change_operator,change_time,create_operator,create_time,delete_operator,delete_time,status,map_door_id,map_id,[width],[left],[top] ");
             strSql.Append(" from acc_mapdoorpos ");
             strSql.Append(" where id=" + id);
             DataSet ds = DbHelperOleDb.Query(strSql.ToString());
@@ -338,7 +339,7 @@ namespace OBMEVAN.Data.OleDbDAL
         public DataSet GetList(string strWhere)
         {
             StringBuilder strSql = new StringBuilder();
-            strSql.Append("select id,change_operator,change_time,create_operator,create_time,delete_operator,delete_time,status,map_door_id,map_id,width,left,top ");
+            strSql.Append("select id,change_operator,change_time,create_operator,create_time,delete_operator,delete_time,status,map_door_id,map_id,[width],[left],[top] ");
             strSql.Append(" FROM acc_mapdoorpos ");
             if (strWhere.Trim() != "")
             {
