@@ -248,10 +248,20 @@ namespace OBMEVAN.Data.OleDbDAL
         /// </summary>
         public bool DeleteList(string idlist)
         {
+            StringBuilder ids = new StringBuilder();
+            foreach (string s in idlist.Split(','))
+            {
+                int n;
+                if (!int.TryParse(s.Trim(), out n))
+                {
+                    return false;
+                }
+                ids.Append(ids.Length > 0 ? "," : "").Append(n);
+            }
 
             StringBuilder strSql = new StringBuilder();
             strSql.Append("delete from acc_morecardgroup ");
-            strSql.Append(" where id in (" + idlist + ")  ");
+            strSql.Append(" where id in (" + ids.ToString() + ")  ");
             int rows = DbHelperOleDb.ExecuteSql(strSql.ToString());
             if (rows > 0)
             {
