@@ -157,8 +157,8 @@ namespace OBMEVAN.Data.OleDbDAL
 				int value;
 				if(int.TryParse(part.Trim(), out value)) ids.Add(value.ToString());
 			}
-			// An input with no valid ids produces "in ()", which the database rejects instead of
-			// deleting nothing.
+			// An input with no valid ids deletes nothing and returns false.
+			if(ids.Count==0) return false;
 			strSql.Append(" where id in ("+string.Join(",", ids) + ")  ");
 			int rows=DbHelperOleDb.ExecuteSql(strSql.ToString());
 			if (rows > 0)
