@@ -354,7 +354,7 @@ namespace OBMEVAN.Data.OleDbDAL
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select count(1) from BioTemplate");
-            strSql.Append(" where BadgeNumber=@BadgeNumber and BioType=@BioType and Version=@Version and TemplateNO=@TemplateNO and TemplateNOIndex=@TemplateNOIndex and ID=@ID ");
+            strSql.Append(" where BadgeNumber=@BadgeNumber and BioType=@BioType and Version=@Version and TemplateNO=@TemplateNO and TemplateNOIndex=@TemplateNOIndex and ID<>@ID ");
             OleDbParameter[] parameters = {
 					new OleDbParameter("@BadgeNumber", OleDbType.VarChar,24),
 					new OleDbParameter("@BioType", OleDbType.Integer,4),

@@ -374,7 +374,7 @@ namespace OBMEVAN.Data.SqlDbDAL
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select count(1) from BioTemplate");
-            strSql.Append(" where BadgeNumber=@BadgeNumber and BioType=@BioType and Version=@Version and TemplateNO=@TemplateNO and TemplateNOIndex=@TemplateNOIndex and ID=@ID ");
+            strSql.Append(" where BadgeNumber=@BadgeNumber and BioType=@BioType and Version=@Version and TemplateNO=@TemplateNO and TemplateNOIndex=@TemplateNOIndex and ID<>@ID ");
             SqlParameter[] parameters = {
 					new SqlParameter("@BadgeNumber", SqlDbType.VarChar,24),
 					new SqlParameter("@BioType", SqlDbType.Int,4),
