@@ -186,7 +186,7 @@ namespace OBMEVAN.Data.OleDbDAL
             }
             catch
             {
-                return 0;
+                return count;
             }
         }
         /// <summary>
