@@ -138,9 +138,12 @@ namespace OBMEVAN.Data.OleDbDAL
             string connStr = OBMEVAN.Data.DBUtility.DbHelperADODB.ConnectionString;
             ADODB.Connection conn = new ADODB.Connection();
             ADODB.Recordset rs = new ADODB.Recordset();
+            bool inTrans = false;
             try
             {
                 conn.Open(connStr, "", "", 0);
+                conn.BeginTrans();
+                inTrans = true;
                 object obj1 = System.Reflection.Missing.Value;
 
                 string strDel = "Delete From personnel_issuecard where UserID_id={0}";
@@ -173,6 +176,9 @@ namespace OBMEVAN.Data.OleDbDAL
                     ret++;
                 }
 
+                conn.CommitTrans();
+                inTrans = false;
+
                 if (rs != null && rs.State != (int)ADODB.ObjectStateEnum.adStateClosed)
                     rs.Close();
 
@@ -181,6 +187,9 @@ namespace OBMEVAN.Data.OleDbDAL
             }
             catch (Exception)
             {
+                if (inTrans)
+                    conn.RollbackTrans();
+
                 if (rs != null && rs.State != (int)ADODB.ObjectStateEnum.adStateClosed)
                     rs.Close();
 
@@ -208,9 +217,12 @@ namespace OBMEVAN.Data.OleDbDAL
             string connStr = OBMEVAN.Data.DBUtility.DbHelperADODB.ConnectionString;
             ADODB.Connection conn = new ADODB.Connection();
             ADODB.Recordset rs = new ADODB.Recordset();
+            bool inTrans = false;
             try
             {
                 conn.Open(connStr, "", "", 0);
+                conn.BeginTrans();
+                inTrans = true;
                 object obj1 = System.Reflection.Missing.Value;
 
                 string strExe = "Select * from personnel_issuecard ";
@@ -241,6 +253,9 @@ namespace OBMEVAN.Data.OleDbDAL
                     ret++;
                 }
 
+                conn.CommitTrans();
+                inTrans = false;
+
                 if (rs != null && rs.State != (int)ADODB.ObjectStateEnum.adStateClosed)
                     rs.Close();
 
@@ -249,6 +264,9 @@ namespace OBMEVAN.Data.OleDbDAL
             }
             catch (Exception)
             {
+                if (inTrans)
+                    conn.RollbackTrans();
+
                 if (rs != null && rs.State != (int)ADODB.ObjectStateEnum.adStateClosed)
                     rs.Close();
 
