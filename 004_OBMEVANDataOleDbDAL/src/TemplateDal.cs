@@ -41,6 +41,7 @@ namespace OBMEVAN.Data.OleDbDAL
             if (list != null && list.Count > 0)
             {
                 DbHelperOleDbEx.Open();
+                Exception error = null;
                 for (int i = 0; i < list.Count; i++)
                 {
                     Template model = list[i];
@@ -112,11 +113,13 @@ namespace OBMEVAN.Data.OleDbDAL
                     {
                         DbHelperOleDbEx.ExecuteSql(strSql.ToString(), parameters);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        if (error == null) error = ex;
                     }
                 }
                 DbHelperOleDbEx.Close();
+                if (error != null) throw error;
             }
         }
 
@@ -503,6 +506,7 @@ namespace OBMEVAN.Data.OleDbDAL
             }
             if (dr["USETYPE"] != null && dr["USETYPE"].ToString() != "")
             {
+                model.USETYPE = short.Parse(dr["USETYPE"].ToString());
             }
             if (dr["EMACHINENUM"] != null && dr["EMACHINENUM"].ToString() != "")
             {
@@ -518,6 +522,7 @@ namespace OBMEVAN.Data.OleDbDAL
             }
             if (dr["DivisionFP"] != null && dr["DivisionFP"].ToString() != "")
             {
+                model.DivisionFP = short.Parse(dr["DivisionFP"].ToString());
             }
             if (dr["TEMPLATE4"] != null && dr["TEMPLATE4"].ToString() != "")
             {
