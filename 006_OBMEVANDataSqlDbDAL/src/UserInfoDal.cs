@@ -278,7 +278,7 @@ namespace OBMEVAN.Data.SqlDbDAL
                     }
                     if (AccCommon.IsECardTong == 1)
                     {
-                        rs.Fields["PASSWORD"].Value = model.MVerifyPass ?? "";
+                        rs.Fields["MVerifyPass"].Value = model.MVerifyPass ?? "";
                     }
                     else
                     {
@@ -868,7 +868,7 @@ namespace OBMEVAN.Data.SqlDbDAL
                     }
                     if (AccCommon.IsECardTong == 1)
                     {
-                        rs.Fields["PASSWORD"].Value = model.MVerifyPass ?? "";
+                        rs.Fields["MVerifyPass"].Value = model.MVerifyPass ?? "";
                     }
                     else
                     {
