@@ -189,6 +189,8 @@ namespace OBMEVAN.Data.Model.PullSDK
 								model.TimeZone3 = id;
 							}
 							break;
+						default:
+							continue;
 					}
 					// Unrecognised keys leave the flag as it was, so they never stop parsing on
 					// their own.
