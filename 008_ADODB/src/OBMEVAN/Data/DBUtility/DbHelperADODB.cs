@@ -415,7 +415,7 @@ namespace OBMEVAN.Data.DBUtility
                 case DataTypeEnum.adChapter:
                     return typeof(object);
                 case DataTypeEnum.adChar:
-                    return typeof(char);
+                    return typeof(string);
                 case DataTypeEnum.adCurrency:
                     return typeof(decimal);
                 case DataTypeEnum.adDate:
@@ -425,7 +425,7 @@ namespace OBMEVAN.Data.DBUtility
                 case DataTypeEnum.adDBTime:
                     return typeof(DateTime);
                 case DataTypeEnum.adDBTimeStamp:
-                    return typeof(TimeSpan);
+                    return typeof(DateTime);
                 case DataTypeEnum.adDecimal:
                     return typeof(decimal);
                 case DataTypeEnum.adDouble:
@@ -516,7 +516,7 @@ namespace OBMEVAN.Data.DBUtility
                 case DataTypeEnum.adDBTime:
                     return DbType.Time;
                 case DataTypeEnum.adDBTimeStamp:
-                    return DbType.Binary;
+                    return DbType.DateTime;
                 case DataTypeEnum.adDecimal:
                     return DbType.Decimal;
                 case DataTypeEnum.adDouble:
