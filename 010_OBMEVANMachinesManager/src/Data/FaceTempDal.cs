@@ -257,8 +257,12 @@ namespace OBMEVAN.MachinesManager.Data
                 }
                 try
                 {
-                    // If every Pin was empty, oper is empty here, and an empty filter is the same
-                    // one Delete() uses to clear the whole table.
+                    // If every Pin was empty, oper is empty here and nothing is sent, since an empty
+                    // filter is the one Delete() uses to clear the whole table.
+                    if (oper.Length == 0)
+                    {
+                        return 0;
+                    }
                     int ret = this.m_devServer.DeleteDeviceData(this.tableName, oper.ToString(), "");
                     return ret;
                 }
