@@ -221,8 +221,12 @@ namespace OBMEVAN.MachinesManager.Data
 
                 try
                 {
-                    // If every Pin was empty the filter is empty, and an empty filter is the same
-                    // one Delete() uses to clear the whole table.
+                    // If every Pin was empty the filter is empty and nothing is sent, since an
+                    // empty filter is the one Delete() uses to clear the whole table.
+                    if (string.IsNullOrEmpty(filter.ToString()))
+                    {
+                        return 0;
+                    }
                     int ret = m_devServer.DeleteDeviceData(tableName, filter.ToString(), "");
                     return ret;
                 }
