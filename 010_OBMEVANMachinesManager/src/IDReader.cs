@@ -350,7 +350,9 @@ namespace OBMEVAN.MachinesManager
                                 // The bytes are copied into memory so zp.bmp is not held open by
                                 // the image after this method returns.
                                 MemoryStream ms = new MemoryStream(buf);
-                                img = Image.FromStream(ms);
+                                Image tmp = Image.FromStream(ms);
+                                img = new Bitmap(tmp);
+                                tmp.Dispose();
                                 ms.Close();
                             }
                             else
