@@ -294,9 +294,8 @@ namespace OBMEVAN.MachinesManager.UDisk
                     PullFaceTmp.Pin = dbFaceTmp.Pin;
                     PullFaceTmp.Reserved = dbFaceTmp.Reserve;
                     PullFaceTmp.VfCount = dbFaceTmp.VFCOUNT;
-                    // A null Template throws here, since the Base64 conversion does not accept
-                    // null.
-                    PullFaceTmp.Face = Convert.ToBase64String(dbFaceTmp.Template);
+                    // A null Template leaves Face null.
+                    PullFaceTmp.Face = (null == dbFaceTmp.Template) ? null : Convert.ToBase64String(dbFaceTmp.Template);
 
                     nFaceSize = (ushort)dbFaceTmp.Size;
                     if (nFaceSize > 3000)
