@@ -133,15 +133,6 @@ done:
     return ret;
 }
 
-/* characters of UTF-8 text (the caller sizes the buffer by the character count of Datas) */
-static size_t charCount(const char *s)
-{
-    size_t n = 0;
-    for (; *s; s++)
-        if (((unsigned char)*s & 0xc0) != 0x80) n++;
-    return n;
-}
-
 /* Turns "column=value" records (tab-separated pairs, one record per line) into the bytes of the
    .u file of tableName, written to Buffer. Returns the number of bytes written. */
 int ProtocolDataToBuffer(unsigned char *buffer, const char *datas, const char *proStruct, const char *tableName)
@@ -156,7 +147,7 @@ int ProtocolDataToBuffer(unsigned char *buffer, const char *datas, const char *p
     }
     if (!datas)
         datas = "";
-    size_t cap = charCount(datas), len = 4;
+    size_t cap = strlen(datas), len = 4; /* the caller sizes the buffer by the bytes of Datas */
     const char *vals[MAX_COLS];
     size_t vlens[MAX_COLS];
     ret = 0;

@@ -789,8 +789,8 @@ namespace OBMEVAN.MachinesManager.UDisk
             dtCurrent = GenerateTableByRowDescribe(tableDescription);
             TransportRow(dtSource, dtCurrent);//赋值操作。
             protocolData = GenerateProtocolData(dtCurrent);
-            // The output buffer is sized to the character count of the protocol text.
-            protocolBuffer = new byte[protocolData.Length];
+            // The output buffer is sized to the ANSI byte count of the protocol text.
+            protocolBuffer = new byte[Encoding.Default.GetByteCount(protocolData)];
             bufferLength = ProtocolDataToBuffer(ref protocolBuffer[0], protocolData, tableDescription, dtCurrent.TableName);
 
             //发生错误
