@@ -107,7 +107,7 @@ namespace OBMEVAN.MachinesManager.UDisk
                         // was set, so the numeric PIN is used instead.
                         tmpUserInfo.BadgeNumber = (string.IsNullOrEmpty(userlist[j].PIN2) || userlist[j].PIN2 == "0") ? userlist[j].PIN.ToString() : userlist[j].PIN2;
                         tmpUserInfo.Privilege = userlist[j].Privilege;
-                        tmpUserInfo.TimeZones = userlist[j].TimeZones.ToString();
+                        tmpUserInfo.TimeZones = userlist[j].TimeZones == null ? "" : string.Join(",", Array.ConvertAll(userlist[j].TimeZones, tzv => tzv.ToString()));
                         lstUserInfo.Add(tmpUserInfo);
                     }
                 }
