@@ -86,7 +86,7 @@ namespace ZenneNix
                             pot += sourceData.Length;
                             return true;
                         }
-                        else if (dataBuffer != null && dataBuffer.Length >= pot + sourceData.Length)
+                        else if (!isAppLen && dataBuffer != null && dataBuffer.Length >= pot + sourceData.Length)
                         {
                             Array.Copy(sourceData, 0, dataBuffer, pot, sourceData.Length);
                             pot += sourceData.Length;
@@ -133,7 +133,7 @@ namespace ZenneNix
                             pot += len;
                             return true;
                         }
-                        else if (dataBuffer != null && dataBuffer.Length >= pot + len)
+                        else if (!isAppLen && dataBuffer != null && dataBuffer.Length >= pot + len)
                         {
                             Array.Copy(sourceData, startIndex, dataBuffer, pot, len);
                             pot += len;
@@ -245,10 +245,9 @@ namespace ZenneNix
             try
             {
                 int sublen = 0;
-                // Unlike GetString, this does not compare the length with the remaining buffer. A
-                // length that is too large throws inside Array.Copy and returns false, leaving pot
-                // just past the prefix.
-                if (GetInt(ref dataBuffer, ref pot, out sublen) && sublen > 0)
+                // Like GetString, this compares the length with the remaining buffer. A length
+                // that is too large returns false, leaving pot just past the prefix.
+                if (GetInt(ref dataBuffer, ref pot, out sublen) && sublen > 0 && dataBuffer.Length - pot >= sublen)
                 {
                     info = new byte[sublen];
                     Array.Copy(dataBuffer, pot, info, 0, sublen);
