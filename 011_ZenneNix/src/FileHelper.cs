@@ -153,8 +153,10 @@ namespace ZenneNix
         {
             if (File.Exists(fileName))
             {
-                FileStream fs = File.OpenRead(fileName);
-                return fs.Length;
+                using (FileStream fs = File.OpenRead(fileName))
+                {
+                    return fs.Length;
+                }
             }
             return -1;
         }
