@@ -8,6 +8,7 @@ namespace ZenneNix
         DownServer down = new DownServer();
 
         UpdateInfo m_upinfo = null;
+        bool m_started = false;
         public Form1(UpdateInfo upinfo)
         {
             InitializeComponent();
@@ -20,6 +21,9 @@ namespace ZenneNix
         /// </summary>
         private void btn_ok_Click(object sender, EventArgs e)
         {
+            if (m_started)
+                return;
+            m_started = true;
             down.FilishEvent += new EventHandler(down_FilishEvent);
             down.ExcaptionEvent += new EventHandler(down_ExcaptionEvent);
             down.GetFileEvent += new DownServer.GetFileHandle(down_GetFileEvent);
