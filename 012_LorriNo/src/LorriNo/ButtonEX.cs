@@ -28,7 +28,7 @@ namespace LorriNo
             // Colours are captured once, on the first paint, so values set by the designer or
             // caller after construction are the ones restored. If the button is disabled before it
             // ever paints, the restore on re-enable uses the default (empty) colours.
-            if (init)
+            if (init && this.Enabled)
             {
                 ForeBackUp = this.ForeColor;
                 BorderBackup = this.FlatAppearance.BorderColor;
