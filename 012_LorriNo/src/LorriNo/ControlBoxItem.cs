@@ -677,6 +677,7 @@ namespace LorriNo
             Graphics g = Graphics.FromHwnd(this.Handle);//获取画板            
             //根据字体获取文字的宽度
             int iWidFromText = (int)(g.MeasureString(Caption, Font).Width) + Padding.Left + Padding.Right;
+            g.Dispose();
             int iWidFromImage = ((BackgroundImage == null) ? 0 : BackgroundImage.Size.Width) + Padding.Left + Padding.Right;
             // The DisplayStyle zeroes whatever it does not show, so MaxOfAll only counts what is
             // actually drawn.
