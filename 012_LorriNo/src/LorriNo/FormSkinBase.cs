@@ -511,6 +511,12 @@ namespace LorriNo
                     }
 				}
 
+				if ((m.Msg == WM_NCUAHDRAWFRAME || m.Msg == WM_NCUAHDRAWCAPTION)
+					&& this.FormBorderStyle != FormBorderStyle.None)
+				{
+					return;
+				}
+
 				// Base must run first so the system frame is already drawn, and the custom caption
 				// paints over it.
 				base.WndProc(ref m);
@@ -813,6 +819,12 @@ namespace LorriNo
 
 			for (int i = 0; i < this.ControlButtons.Count; i++)
 			{
+				if ((null != MaxButton && this.ControlButtons[i] == MaxButton && (!this.MaximizeBox || !this.ControlBox))
+					|| (null != MinButton && this.ControlButtons[i] == MinButton && (!this.MinimizeBox || !this.ControlBox))
+					|| (null != CloseButton && this.ControlButtons[i] == CloseButton && !this.ControlBox))
+				{
+					continue;
+				}
 				Rectangle rect = new Rectangle(0, 0, buttonSize.Width - 1, buttonSize.Height - 1);
 				rect.Offset(rectRange.Location);
 				rect.Offset(rectOffset * buttonSize.Width, 0);//Draw horizontal
