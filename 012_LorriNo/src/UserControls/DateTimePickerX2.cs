@@ -292,11 +292,11 @@ namespace UserControls
                 switch (format_IR)
                 {
                     case DateTimePickerFormat.Long:
-                        dateTimePickerIR_Mask.Text = CalendarTrans.GetDateTimeStr(calendarMode, value);
+                        dateTimePickerIR_Mask.Text = CalendarTrans.GetDateTimeStr(CalendarType.Type_IR, value);
                         break;
 
                     case DateTimePickerFormat.Short:
-                        dateTimePickerIR_Mask.Text = CalendarTrans.GetDateStr(calendarMode, value);
+                        dateTimePickerIR_Mask.Text = CalendarTrans.GetDateStr(CalendarType.Type_IR, value);
                         break;
 
                     case DateTimePickerFormat.Time:
@@ -306,7 +306,7 @@ namespace UserControls
                         break;
 
                     case DateTimePickerFormat.Custom:
-                        dateTimePickerIR_Mask.Text = CalendarTrans.GetDateTimeStr(calendarMode, value);
+                        dateTimePickerIR_Mask.Text = CalendarTrans.GetDateTimeStr(CalendarType.Type_IR, value);
                         break;
                 }
 
@@ -659,10 +659,15 @@ namespace UserControls
         private void dateTimePickerIR_Mask_Leave(object sender, EventArgs e)
         {
             // Blank text is not parsed. Otherwise, reassigning Text re-parses the entry, clamps it
-            // to the limits and rewrites it in the current format.
+            // to the limits and rewrites it in the current format. Text that cannot be parsed is
+            // left as typed.
             if (!string.IsNullOrWhiteSpace(dateTimePickerIR_Mask.Text))
             {
-                if (calendarMode == CalendarType.Type_IR) Text = dateTimePickerIR_Mask.Text;
+                if (calendarMode == CalendarType.Type_IR)
+                {
+                    try { Text = dateTimePickerIR_Mask.Text; }
+                    catch (FormatException) { }
+                }
             }
         }
     }
