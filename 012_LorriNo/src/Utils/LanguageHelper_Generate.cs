@@ -162,12 +162,12 @@ namespace Utils
                         continue;//过滤非cs文件
                     try
                     {
-                        // FileMode.Open with the default access asks for read and write, so a
-                        // read-only or locked file throws and is skipped through the catch below.
-                        fileStream = System.IO.File.Open(fileInfoList[i].FullName, System.IO.FileMode.Open);
+                        // The file is opened for reading only and shared with other writers, so a
+                        // read-only file or one held open elsewhere can still be read.
+                        fileStream = System.IO.File.Open(fileInfoList[i].FullName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite);
                         sr = new System.IO.StreamReader(fileStream);
                         //当前cs源文件的所有代码
-                        string context = sr.ReadToEnd().Replace(" ", "").Replace("\r\n", "");
+                        string context = sr.ReadToEnd().Replace("\r\n", "");
                         //遍历现行文件内所有调用GetInfo方法的地方
                         st = context.IndexOf(beginC);
                         // The test is st > 0, not st >= 0, so a call placed at the very start of
@@ -185,10 +185,9 @@ namespace Utils
                                 // read from just after the opening quote up to the quote before
                                 // the comma, giving E01.
                                 code = context.Substring(st + beginC.Length, et - st - beginC.Length);
-                                // Skipping 3 characters moves past the closing quote, the comma
-                                // and the next opening quote, which only lines up when the second
-                                // argument is a string literal placed right after the comma.
-                                st = et + 3;
+                                // The description starts after the next opening quote, which only
+                                // lines up when the second argument is a string literal.
+                                st = context.IndexOf(endCNumPolic, et + 1) + 1;
                                 et = context.IndexOf(endCNumPolic, st);
                                 if (st > 0 && et > 0)
                                 {
