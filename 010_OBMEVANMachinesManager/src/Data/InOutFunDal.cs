@@ -189,8 +189,12 @@ namespace OBMEVAN.MachinesManager.Data
                 }
                 try
                 {
-                    // If every Index was empty the filter is empty, which clears the whole table
-                    // like Delete().
+                    // If every Index was empty the filter is empty and nothing is sent, since an
+                    // empty filter is the one Delete() uses to clear the whole table.
+                    if (filter.Length == 0)
+                    {
+                        return 0;
+                    }
                     int ret = m_devServer.DeleteDeviceData(tableName, filter.ToString(), "");
                     return ret;
                 }

@@ -263,6 +263,12 @@ namespace OBMEVAN.MachinesManager.Data
                 }
                 try
                 {
+                    // With no PIN to send nothing is deleted, since an empty filter clears the
+                    // whole table.
+                    if (builder.Length == 0)
+                    {
+                        return 0;
+                    }
                     int ret = m_devServer.DeleteDeviceData(tableName,builder.ToString(),"");
                     return ret;
                 }

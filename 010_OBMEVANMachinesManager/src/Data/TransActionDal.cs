@@ -206,7 +206,12 @@ namespace OBMEVAN.MachinesManager.Data
 
                 try
                 {
-                    // An empty filter here, from a list with no Pins, removes every transaction.
+                    // A list with no Pins sends nothing, since an empty filter removes every
+                    // transaction.
+                    if (filter.Length == 0)
+                    {
+                        return 0;
+                    }
                     int ret = m_devServer.DeleteDeviceData(tableName, filter.ToString(), "");
                     return ret;
                 }
