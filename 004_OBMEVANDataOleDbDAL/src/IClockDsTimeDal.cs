@@ -157,9 +157,19 @@ namespace OBMEVAN.Data.OleDbDAL
 		/// </summary>
 		public bool DeleteList(string idlist )
 		{
+			string[] ids = idlist.Split(',');
+			for (int i = 0; i < ids.Length; i++)
+			{
+				int v;
+				if (!int.TryParse(ids[i].Trim(), out v))
+				{
+					return false;
+				}
+				ids[i] = v.ToString();
+			}
 			StringBuilder strSql=new StringBuilder();
 			strSql.Append("delete from iclock_dstime ");
-			strSql.Append(" where id in ("+idlist + ")  ");
+			strSql.Append(" where id in ("+string.Join(",", ids) + ")  ");
 			int rows=DbHelperOleDb.ExecuteSql(strSql.ToString());
 			if (rows > 0)
 			{

@@ -861,6 +861,17 @@ namespace OBMEVAN.Data.SqlDbDAL
 		/// </summary>
 		public bool DeleteList(string IDlist )
 		{
+			string[] ids = IDlist.Split(',');
+			for (int i = 0; i < ids.Length; i++)
+			{
+				int v;
+				if (!int.TryParse(ids[i].Trim(), out v))
+				{
+					return false;
+				}
+				ids[i] = v.ToString();
+			}
+			IDlist = string.Join(",", ids);
 			StringBuilder strSql=new StringBuilder();
 			strSql.Append("delete from Machines ");
 			strSql.Append(" where ID in ("+IDlist + ")  ");

@@ -549,6 +549,7 @@ namespace OBMEVAN.Data.SqlDbDAL
         /// </summary>
         public void AddMutilGroup(int groupid, string userIDlist)
         {
+            userIDlist = ToIdList(userIDlist);
             var strSql = new StringBuilder();
             strSql.Append(" update USERINFO set ");
             strSql.Append(" morecard_group_id=" + groupid);
@@ -571,6 +572,7 @@ namespace OBMEVAN.Data.SqlDbDAL
         /// </summary>
         public void DelMutilGroup(string userIDlist)
         {
+            userIDlist = ToIdList(userIDlist);
             var strSql = new StringBuilder();
             strSql.Append(" update USERINFO set ");
             strSql.Append(" morecard_group_id=0 ");
@@ -1012,6 +1014,7 @@ namespace OBMEVAN.Data.SqlDbDAL
         /// </summary>
         public bool DeleteList(string USERIDlist)
         {
+            USERIDlist = ToIdList(USERIDlist);
             var strSql = new StringBuilder();
             strSql.Append("delete from USERINFO ");
             strSql.Append(" where USERID in (" + USERIDlist + ")  ");
@@ -1026,6 +1029,20 @@ namespace OBMEVAN.Data.SqlDbDAL
                 return true;
             }
             return false;
+        }
+
+        /// <summary>
+        /// Each id is parsed as a number, so text that is not an id list throws before any SQL is
+        /// sent.
+        /// </summary>
+        private static string ToIdList(string idlist)
+        {
+            string[] items = idlist.Split(',');
+            for (int i = 0; i < items.Length; i++)
+            {
+                items[i] = int.Parse(items[i].Trim()).ToString();
+            }
+            return string.Join(",", items);
         }
         /// <summary>
         /// 数据转换（OBMEVAN.Data.IDAL专用）
