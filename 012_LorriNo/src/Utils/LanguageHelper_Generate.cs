@@ -424,7 +424,6 @@ namespace Utils
             {
                 buffer = 16;
             }
-            // The Graphics object from CreateGraphics is not disposed here.
             var g = form.CreateGraphics();
             for (int i = 0; i < cmb.Items.Count; i++)
             {
@@ -437,6 +436,7 @@ namespace Utils
                     tmpDropDownWidth = (int)size.Width + buffer;
                 }
             }
+            g.Dispose();
             // The drop-down is never narrower than the combo box itself; it only grows to fit the
             // measured text.
             cmb.DropDownWidth = cmb.Width;
@@ -467,6 +467,7 @@ namespace Utils
                     tmpDropDownWidth = (int)size.Width + buffer;
                 }
             }
+            g.Dispose();
             cmb.DropDownWidth = cmb.Width;
             if (cmb.DropDownWidth < tmpDropDownWidth)
             {
