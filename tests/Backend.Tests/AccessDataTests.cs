@@ -117,6 +117,9 @@ namespace Backend.Tests
             AccLinkAgeIo linkage = linkages.GetModel(linkages.GetMaxId() - 1);
             Assert.Equal(10, linkage.delay_time);
             Assert.True(linkages.Exists("Fire"));
+            linkage.status = 2;
+            Assert.True(linkages.Update(linkage));
+            Assert.Equal(2, linkages.GetModel(linkage.id).status);
 
             Assert.True(antibacks.DeleteByDevID(4));
             Assert.True(interlocks.DeleteByDevID(4));
@@ -203,14 +206,20 @@ namespace Backend.Tests
             maps.Add(new AccMap { map_name = "Floor 1", map_path = "f1.png", width = 800, height = 600 });
             Assert.Equal(600, maps.GetModel(mid).height);
             Assert.True(maps.Exists("Floor 1"));
+            AccMap map = maps.GetModel(mid);
+            map.status = 2;
+            Assert.True(maps.Update(map));
+            Assert.Equal(2, maps.GetModel(mid).status);
 
             IAccMapdoorpos positions = Dal<IAccMapdoorpos>();
             positions.Add(new AccMapdoorpos { map_id = mid, map_door_id = 2, left = 40, top = 50 });
             AccMapdoorpos position = positions.GetModel(positions.GetMaxId() - 1);
             Assert.Equal(50, position.top);
             position.left = 45;
+            position.status = 2;
             Assert.True(positions.Update(position));
             Assert.Equal(45, positions.GetModel(position.id).left);
+            Assert.Equal(2, positions.GetModel(position.id).status);
             Assert.True(positions.DeleteByMapID(mid));
             Assert.True(maps.Delete(mid));
         }
@@ -299,9 +308,11 @@ namespace Backend.Tests
         public void Fingerprint_face_and_bio_templates()
         {
             ITemplate fingerprints = Dal<ITemplate>();
-            fingerprints.Add(new Template { USERID = 12, FINGERID = 6, TempPlate = new byte[] { 1, 2, 3 }, Valid = 1, Fpversion = "10" });
+            fingerprints.Add(new Template { USERID = 12, FINGERID = 6, TempPlate = new byte[] { 1, 2, 3 }, Valid = 1, Fpversion = "10", USETYPE = 2, DivisionFP = 1 });
             Template fingerprint = fingerprints.GetModel(fingerprints.GetMaxId() - 1);
             Assert.Equal(new byte[] { 1, 2, 3 }, fingerprint.TempPlate);
+            Assert.Equal(2, fingerprint.USETYPE);
+            Assert.Equal(1, fingerprint.DivisionFP);
             Assert.Equal(1, fingerprints.GetUserId_TemplateCountDic("")[12]);
 
             IFaceTemp faces = Dal<IFaceTemp>();
@@ -313,7 +324,12 @@ namespace Backend.Tests
             BioTemplateBLL bio = new BioTemplateBLL(m_app);
             Assert.Equal(2, bio.Add(new Template { USERID = 12, Pin = "12", FINGERID = 3, Valid = 1, TEMPLATE3 = new byte[] { 1 }, TEMPLATE4 = new byte[] { 2 } }));
             Assert.Equal(1, bio.Add(new FaceTemp { UserId = 12, Pin = "12", FaceId = 1, Valid = 1, Template = new byte[] { 5 } }));
-            List<Template> back = bio.BiotemplateToFPTmpList(bio.GetBioTemplateList("12", BioTemplateType.FingerPrint));
+            List<BioTemplate> stored = bio.GetBioTemplateList("12", BioTemplateType.FingerPrint);
+            // the duplicate check leaves the record itself out
+            BioTemplate first = stored[0];
+            Assert.False(bio.Exists(first.BadgeNumber, first.BioType, first.Version, first.TemplateNO, first.TemplateNOIndex, first.ID));
+            Assert.True(bio.Exists(first.BadgeNumber, first.BioType, first.Version, first.TemplateNO, first.TemplateNOIndex, 0));
+            List<Template> back = bio.BiotemplateToFPTmpList(stored);
             Assert.Equal(new byte[] { 2 }, back[0].TEMPLATE4);
             Assert.Equal(new byte[] { 5 }, bio.BiotemplateToFaceTmpList(bio.GetBioTemplateList("12", BioTemplateType.Face))[0].Template);
             Assert.Equal(1, bio.GetUserId_BioTemplateCountDic(BioTemplateType.FingerPrint, "9")[12]);

@@ -93,6 +93,13 @@ namespace Backend.Tests
                 new ObjUserAuthorize { Pin = "1", AuthorizeDoorId = "1", AuthorizeTimezoneId = "1" },
                 new ObjUserAuthorize { Pin = "2", AuthorizeDoorId = "15", AuthorizeTimezoneId = "2" },
             }, a => a.Pin + "/" + a.AuthorizeDoorId + "/" + a.AuthorizeTimezoneId);
+
+            // a list with no Pins deletes nothing, where an empty filter would clear the table
+            IUserAuthorize authorisations = Service<IUserAuthorize>();
+            authorisations.Add(new ObjUserAuthorize { Pin = "1", AuthorizeDoorId = "1", AuthorizeTimezoneId = "1" });
+            Assert.Equal(0, authorisations.Delete(new List<ObjUserAuthorize> { new ObjUserAuthorize { AuthorizeDoorId = "1" } }));
+            Assert.Equal(1, authorisations.GetAllCount());
+            authorisations.Delete();
         }
 
         [Fact]
@@ -174,6 +181,8 @@ namespace Backend.Tests
             Assert.Equal(Enumerable.Range(1, 30).Select(i => i.ToString()).OrderBy(p => p), read.Select(f => f.Pin).OrderBy(p => p));
             Assert.All(read, f => Assert.Equal(face, f.Face));
             Assert.Equal(1, faces.GetAllCount("Pin=3\tFaceID=3", ""));
+            Assert.Equal(0, faces.Delete(new List<ObjFaceTemp> { new ObjFaceTemp { FaceID = 1 } }));
+            Assert.Equal(30, faces.GetAllCount());
         }
 
         [Fact]

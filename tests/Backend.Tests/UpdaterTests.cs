@@ -117,7 +117,7 @@ namespace Backend.Tests
                 File.ReadAllBytes(Path.Combine(m_appDir, "updateDowns", "Files", fileID + ".temp")));
         }
 
-        /// <summary>Shows Form1 as Program.Main does, clicks OK, then the button once the label shows a first chunk, and pumps messages until the window closes or the label reads "finish".</summary>
+        /// <summary>Shows Form1 as Program.Main does, clicks OK, then the button (OK again at once, Cancel once the label shows a first chunk), and pumps messages until the window closes or the label reads "finish".</summary>
         static string RunForm(UpdateInfo info, string button)
         {
             using (Form1 form = new Form1(info))
@@ -126,6 +126,8 @@ namespace Backend.Tests
                 Control label = form.Controls["lb_info"];
                 string before = label.Text;
                 ((Button)form.Controls["btn_ok"]).PerformClick();
+                if (button == "btn_ok")
+                    ((Button)form.Controls[button]).PerformClick();
                 DateTime end = DateTime.Now.AddSeconds(30);
                 while (!form.IsDisposed && label.Text != "finish" && DateTime.Now < end)
                 {
