@@ -12,7 +12,7 @@ using Xunit;
 namespace Backend.Tests
 {
     /// <summary>
-    /// The Access data layer's jobs (issue 4), each through the service OleDalPlug registers in the
+    /// The Access data layer's jobs, each through the service OleDalPlug registers in the
     /// start's application, on a fresh database in a folder of its own.
     /// </summary>
     [Collection("Database")]

@@ -12,7 +12,7 @@ using Xunit;
 namespace Backend.Tests
 {
     /// <summary>
-    /// The access-control panel's jobs (issue 7), through the services MachinesManagerPlug registers in
+    /// The access-control panel's jobs, through the services MachinesManagerPlug registers in
     /// the start's application, against the panel stand-in (libplcommpro.so), each on a panel of its own.
     /// </summary>
     [Collection("Database")]

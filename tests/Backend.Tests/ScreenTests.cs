@@ -19,7 +19,7 @@ using Xunit;
 namespace Backend.Tests
 {
     /// <summary>
-    /// The multi-card group screen (issue 12): EmpGroupList on MainForm over a database filled here, its
+    /// The multi-card group screen: EmpGroupList on MainForm over a database filled here, its
     /// toolbar handlers driven as the buttons call them, dialogs answered by a timer, and the changes
     /// checked in the tables and on the panel stand-ins of the two devices in the group's access level
     /// (device 1 PullSDK gets the whole user, device 2 ZKEmotion only the user's group).

@@ -50,7 +50,7 @@ namespace Backend.Tests
     }
 
     /// <summary>
-    /// The SQL Server data classes' jobs (issue 5) through the services OleDalPlug registers in the
+    /// The SQL Server data classes' jobs through the services OleDalPlug registers in the
     /// start's application, with DbHelperSQL pointed at the stand-in over the same database file the
     /// Access classes open.
     /// </summary>

@@ -19,7 +19,7 @@ using UFaceTemp = OBMEVAN.Data.Model.StdUDiskModel.FaceTemp;
 namespace Backend.Tests
 {
     /// <summary>
-    /// U-disk import and export (issue 8): the panel's .u tables through RemovableDiskDataManager and
+    /// U-disk import and export: the panel's .u tables through RemovableDiskDataManager and
     /// the panel stand-in's conversion, the standalone terminal's binary files through StdUDiskDal,
     /// and the face conversions. Each test writes to a folder of its own.
     /// </summary>
