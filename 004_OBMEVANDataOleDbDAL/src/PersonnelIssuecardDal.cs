@@ -144,7 +144,7 @@ namespace OBMEVAN.Data.OleDbDAL
                 conn.Open(connStr, "", "", 0);
                 conn.BeginTrans();
                 inTrans = true;
-                object obj1 = System.Reflection.Missing.Value;
+                object oMissing = System.Reflection.Missing.Value;
 
                 string strDel = "Delete From personnel_issuecard where UserID_id={0}";
                 rs.Open("personnel_issuecard", conn, ADODB.CursorTypeEnum.adOpenKeyset, ADODB.LockTypeEnum.adLockOptimistic, 2);
@@ -153,7 +153,7 @@ namespace OBMEVAN.Data.OleDbDAL
                 foreach (PersonnelIssuecard mModel in mList)
                 {
                     conn.Execute(string.Format(strDel,mModel.UserID_id),out t,-1);
-                    rs.AddNew(obj1, obj1);
+                    rs.AddNew(oMissing, oMissing);
 
                     rs.Fields["change_operator"].Value = mModel.change_operator;
                     rs.Fields["change_time"].Value = mModel.change_time;
@@ -171,7 +171,7 @@ namespace OBMEVAN.Data.OleDbDAL
                     rs.Fields["cardstatus"].Value = mModel.cardstatus;                    
                     rs.Fields["issuedate"].Value = mModel.issuedate;
                     
-                    rs.Update(obj1, obj1);
+                    rs.Update(oMissing, oMissing);
 
                     ret++;
                 }
@@ -223,14 +223,14 @@ namespace OBMEVAN.Data.OleDbDAL
                 conn.Open(connStr, "", "", 0);
                 conn.BeginTrans();
                 inTrans = true;
-                object obj1 = System.Reflection.Missing.Value;
+                object oMissing = System.Reflection.Missing.Value;
 
                 string strExe = "Select * from personnel_issuecard ";
                 rs.Open(strExe, conn, ADODB.CursorTypeEnum.adOpenKeyset, ADODB.LockTypeEnum.adLockOptimistic, 1);
 
                 foreach (PersonnelIssuecard mModel in mList)
                 {
-                    rs.AddNew(obj1, obj1);
+                    rs.AddNew(oMissing, oMissing);
 
                     rs.Fields["change_operator"].Value = mModel.change_operator;
                     rs.Fields["change_time"].Value = mModel.change_time;
@@ -248,7 +248,7 @@ namespace OBMEVAN.Data.OleDbDAL
                     rs.Fields["cardstatus"].Value = mModel.cardstatus;
                     rs.Fields["issuedate"].Value = mModel.issuedate;
 
-                    rs.Update(obj1, obj1);
+                    rs.Update(oMissing, oMissing);
 
                     ret++;
                 }

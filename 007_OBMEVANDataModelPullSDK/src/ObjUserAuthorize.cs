@@ -137,53 +137,53 @@ namespace OBMEVAN.Data.Model.PullSDK
                 return flag;
             }
             // Tabs and line breaks both separate fields, so multi-line replies parse too.
-            string[] strArray = CmdString.Split("\t\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-            if (strArray.Length <= 0)
+            string[] fields = CmdString.Split("\t\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            if (fields.Length <= 0)
             {
                 return flag;
             }
-            string[] strArray2 = null;
-            foreach (string str in strArray)
+            string[] keyValue = null;
+            foreach (string field in fields)
             {
                 // Empty pieces are dropped, so "Pin=" yields one element and is skipped. A value
                 // holding '=' keeps only its first part: "a=b=c" gives "b".
-                strArray2 = str.Split("=".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-                if (strArray2.Length >= 2)
+                keyValue = field.Split("=".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                if (keyValue.Length >= 2)
                 {
 					// Keys are matched case-insensitively.
-					switch (strArray2[0].ToLower())
+					switch (keyValue[0].ToLower())
 					{
 						case "pin":
-							model.Pin = strArray2[1];
+							model.Pin = keyValue[1];
 							flag = true;
 							break;
 						case "authorizetimezoneid":
-							model.AuthorizeTimezoneId = strArray2[1];
+							model.AuthorizeTimezoneId = keyValue[1];
 							flag = true;
 							break;
 						case "authorizedoorid":
-							model.AuthorizeDoorId = strArray2[1];
+							model.AuthorizeDoorId = keyValue[1];
 							flag = true;
 							break;  
 						case "timezone1":
 							// The parse result replaces the flag, so a non-numeric slot stops the
 							// loop and the method returns false, while fields read before it stay
 							// set on model.
-							flag = int.TryParse(strArray2[1], out id);
+							flag = int.TryParse(keyValue[1], out id);
 							if (flag)
 							{
 								model.TimeZone1 = id;
 							}
 							break;
 						case "timezone2":
-							flag = int.TryParse(strArray2[1], out id);
+							flag = int.TryParse(keyValue[1], out id);
 							if (flag)
 							{
 								model.TimeZone2 = id;
 							}
 							break;
 						case "timezone3":
-							flag = int.TryParse(strArray2[1], out id);
+							flag = int.TryParse(keyValue[1], out id);
 							if (flag)
 							{
 								model.TimeZone3 = id;
