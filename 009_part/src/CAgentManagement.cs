@@ -7,7 +7,7 @@ class CAgentManagement : IDisposable
     public OBMEVAN.Access.UserMainControl u_Control;
     public static CAgentManagement m_pAgentManager;
 
-    private void dv()
+    private void DisposeManaged()
     {
     }
 
@@ -32,11 +32,11 @@ class CAgentManagement : IDisposable
     private CAgentManagement()
     {}
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool isV)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (isV)
+        if (disposing)
         {
-            dv();
+            DisposeManaged();
         }
     }
 
