@@ -17,7 +17,7 @@ case "${1:-}" in
   updater)
     mono stubs/UpdateServer/bin/Debug/net48/UpdateServer.exe 8011 "$2" "$3" & server=$!
     sleep 1
-    (cd 011_ZenneNix/bin/Debug/net48 && gui ZenneNix.exe)
+    (cd ZenneNix/bin/Debug/net48 && gui ZenneNix.exe)
     kill $server ;;
   *)
     echo "usage: bash start.sh backend | updater FOLDER VERSION" >&2; exit 2 ;;

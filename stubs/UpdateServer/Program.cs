@@ -1,4 +1,4 @@
-// Stand-in for the update server that the updater (011_ZenneNix) downloads from.
+// Stand-in for the update server that the updater (ZenneNix) downloads from.
 // Usage: mono UpdateServer.exe <port> <folder of files> <new version>
 using System;
 using System.Threading;

@@ -1,4 +1,4 @@
-// Stand-in for the update server that the updater (011_ZenneNix) downloads from: HTTP on
+// Stand-in for the update server that the updater (ZenneNix) downloads from: HTTP on
 // 127.0.0.1, GET /update answers the files of a folder as version <new version>, GET /getfile
 // answers one chunk of one of them. Files are numbered 1..n in name order.
 using System;

@@ -3,7 +3,7 @@
 // Not part of OBMEVAN.exe. Build and run it in OBMEVAN.exe's output folder (the language file
 // Languages/language_<lang>.xml is read and written there); an optional argument EN, ZH or IR
 // picks the calendar of the date picker:
-//   mcs -r:OBMEVAN.exe -r:System.Windows.Forms -r:System.Drawing -r:System.Data -out:ControlsExample.exe <repo>/012_LorriNo/example/ControlsExample.cs
+//   mcs -r:OBMEVAN.exe -r:System.Windows.Forms -r:System.Drawing -r:System.Data -out:ControlsExample.exe <repo>/example/ControlsExample.cs
 //   MONO_IOMAP=all xvfb-run -a mono ControlsExample.exe IR
 using System;
 using System.Data;
