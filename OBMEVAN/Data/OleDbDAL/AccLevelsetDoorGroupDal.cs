@@ -381,7 +381,7 @@ namespace OBMEVAN.Data.OleDbDAL
                 // The last argument 2 is adCmdTable, so the first argument is read as a table name
                 // and not as SQL. A keyset cursor with optimistic locking is used because the
                 // recordset has to accept AddNew and Update.
-                recordset.Open("acc_levelset_door_group", connection, ADODB.CursorTypeEnum.adOpenKeyset, ADODB.LockTypeEnum.adLockOptimistic, 2);
+                recordset.Open("acc_levelset_door_group", connection, ADODB.CursorTypeEnum.adOpenKeyset, ADODB.LockTypeEnum.adLockOptimistic, (int)ADODB.CommandTypeEnum.adCmdTable);
 
                 // Passing Missing.Value for the optional field-list and value arguments makes
                 // AddNew create a blank row, whose fields are then filled one by one.

@@ -152,7 +152,7 @@ namespace OBMEVAN.Data.OleDbDAL
             {
                 oCn.Open(connectionString, "", "", 0);
 
-                rs.Open("devcmds", oCn, CursorTypeEnum.adOpenKeyset, LockTypeEnum.adLockOptimistic, 2);
+                rs.Open("devcmds", oCn, CursorTypeEnum.adOpenKeyset, LockTypeEnum.adLockOptimistic, (int)CommandTypeEnum.adCmdTable);
 
                 object oMissing = System.Reflection.Missing.Value;
                 foreach (var model in modelList)

@@ -147,7 +147,7 @@ namespace OBMEVAN.Data.OleDbDAL
                 object oMissing = System.Reflection.Missing.Value;
 
                 string strDel = "Delete From personnel_issuecard where UserID_id={0}";
-                rs.Open("personnel_issuecard", conn, ADODB.CursorTypeEnum.adOpenKeyset, ADODB.LockTypeEnum.adLockOptimistic, 2);
+                rs.Open("personnel_issuecard", conn, ADODB.CursorTypeEnum.adOpenKeyset, ADODB.LockTypeEnum.adLockOptimistic, (int)ADODB.CommandTypeEnum.adCmdTable);
 
                 object t;
                 foreach (PersonnelIssuecard mModel in mList)
@@ -226,7 +226,7 @@ namespace OBMEVAN.Data.OleDbDAL
                 object oMissing = System.Reflection.Missing.Value;
 
                 string strExe = "Select * from personnel_issuecard ";
-                rs.Open(strExe, conn, ADODB.CursorTypeEnum.adOpenKeyset, ADODB.LockTypeEnum.adLockOptimistic, 1);
+                rs.Open(strExe, conn, ADODB.CursorTypeEnum.adOpenKeyset, ADODB.LockTypeEnum.adLockOptimistic, (int)ADODB.CommandTypeEnum.adCmdText);
 
                 foreach (PersonnelIssuecard mModel in mList)
                 {

@@ -89,7 +89,7 @@ namespace OBMEVAN.Data.SqlDbDAL
                 sql = DbHelperADODB.ConnectionString;
                 conn.ConnectionString = sql;
                 conn.Open(null, null, null, 0);//以同步方式打开数据库
-                rs.Open("acc_levelset_emp", conn, ADODB.CursorTypeEnum.adOpenKeyset, ADODB.LockTypeEnum.adLockOptimistic, 2);
+                rs.Open("acc_levelset_emp", conn, ADODB.CursorTypeEnum.adOpenKeyset, ADODB.LockTypeEnum.adLockOptimistic, (int)ADODB.CommandTypeEnum.adCmdTable);
 
                 object file = System.Reflection.Missing.Value;
                 for (int i = 0; i < list.Count; i++)

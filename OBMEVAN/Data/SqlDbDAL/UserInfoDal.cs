@@ -167,7 +167,7 @@ namespace OBMEVAN.Data.SqlDbDAL
             try
             {
                 conn.Open(connStr, "", "", 0);
-                rs.Open("UserInfo", conn, CursorTypeEnum.adOpenKeyset, LockTypeEnum.adLockOptimistic, 2);
+                rs.Open("UserInfo", conn, CursorTypeEnum.adOpenKeyset, LockTypeEnum.adLockOptimistic, (int)CommandTypeEnum.adCmdTable);
                 object missing = System.Reflection.Missing.Value;
 
                 foreach (UserInfo model in list)
@@ -762,7 +762,7 @@ namespace OBMEVAN.Data.SqlDbDAL
                         rs = null;
                     }
                     rs = new Recordset();
-                    rs.Open(string.Format(selStr, model.UserId), conn, CursorTypeEnum.adOpenKeyset, LockTypeEnum.adLockOptimistic, 1);
+                    rs.Open(string.Format(selStr, model.UserId), conn, CursorTypeEnum.adOpenKeyset, LockTypeEnum.adLockOptimistic, (int)CommandTypeEnum.adCmdText);
                     if (rs.RecordCount <= 0)
                     {
                         continue;
