@@ -113,10 +113,10 @@ namespace ZenneNix
         {
             if (index != null)
             {
-                int radioindex = int.Parse(index.ToString());
-                if (servers.Count > radioindex && radioindex >= 0)
+                int serverIndex = int.Parse(index.ToString());
+                if (servers.Count > serverIndex && serverIndex >= 0)
                 {
-                    DownFileServer tmp = servers[radioindex];
+                    DownFileServer tmp = servers[serverIndex];
                     tmp.FilishEvent += new EventHandler(DownServer_FilishEvent);
                     tmp.GetFileEvent += new DownFileServer.GetFileHandle(DownServer_GetFileEvent);
                     tmp.ExcaptionEvent += new EventHandler(DownServer_ExcaptionEvent);
