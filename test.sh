@@ -6,4 +6,5 @@ cd "$(dirname "$0")"
 dotnet build Backend.sln -nologo -v q
 cd tests/Backend.Tests/bin/Debug/net48
 cp -n "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/net48/* .
-MONO_IOMAP=all xvfb-run -a mono xunit.console.exe Backend.Tests.dll -noshadow -parallel none "$@"
+# No AppDomain: unloading one aborts Mono's timer thread, which can hang the runner after the last test.
+MONO_IOMAP=all xvfb-run -a mono xunit.console.exe Backend.Tests.dll -noshadow -parallel none -appdomains denied "$@"
