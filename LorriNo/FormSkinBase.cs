@@ -588,11 +588,6 @@ namespace LorriNo
                             }
                             break;
                         }
-					case WM_NCUAHDRAWFRAME:
-					case WM_NCUAHDRAWCAPTION:
-						{
-							break;
-						}
                     case 0x200://WM_MOUSEMOVE
                         {
                             // Client mouse moves are forwarded as non-client moves, so the hover
@@ -832,28 +827,14 @@ namespace LorriNo
 				{
 					if (null != MaxButton && this.ControlButtons[i] == MaxButton)
 					{
-						if (!this.MaximizeBox || !this.ControlBox)
-						{
-							// The continue skips rectOffset++, which mirrors the slot skip in
-							// DrawControlBox.
-							continue;
-						}
 						this.OnMaxButtonClick(ControlButtons[i]);
 					}
 					else if (null != MinButton && this.ControlButtons[i] == MinButton)
 					{
-						if (!this.MinimizeBox || !this.ControlBox)
-						{
-							continue;
-						}
 						this.OnMinButtonClick(ControlButtons[i]);
 					}
 					else if (null != CloseButton && this.ControlButtons[i] == CloseButton)
 					{
-						if (!this.ControlBox)
-						{
-							continue;
-						}
 						this.OnCloseButtonClick(ControlButtons[i]);
 					}
 					// PerformClick is raised for every visible item that is hit, including the
