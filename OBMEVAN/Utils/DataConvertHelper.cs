@@ -117,7 +117,7 @@ namespace OBMEVAN.Utils
                             pot += sourceData.Length;
                             return true;
                         }
-                        if (dataBuffer != null && dataBuffer.Length >= pot + sourceData.Length)
+                        if (!isAppLen && dataBuffer != null && dataBuffer.Length >= pot + sourceData.Length)
                         {
                             Array.Copy(sourceData, 0, dataBuffer, pot, sourceData.Length);
                             pot += sourceData.Length;
@@ -186,7 +186,7 @@ namespace OBMEVAN.Utils
                             pot += len;
                             return true;
                         }
-                        if (dataBuffer != null && dataBuffer.Length >= pot + len)
+                        if (!isAppLen && dataBuffer != null && dataBuffer.Length >= pot + len)
                         {
                             Array.Copy(sourceData, startIndex, dataBuffer, pot, len);
                             pot += len;
@@ -340,8 +340,9 @@ namespace OBMEVAN.Utils
             try
             {
                 int length = 0;
-                // A zero length returns false and null, with pot already past the prefix.
-                if (GetInt(ref dataBuffer, ref pot, out length) && length > 0)
+                // A zero length, or one longer than the rest of the buffer, returns false and null,
+                // with pot already past the prefix.
+                if (GetInt(ref dataBuffer, ref pot, out length) && length > 0 && dataBuffer.Length - pot >= length)
                 {
                     info = new byte[length];
                     Array.Copy(dataBuffer, pot, info, 0, length);
