@@ -223,7 +223,7 @@ namespace OBMEVAN.MachinesManager.Data
                 {
                     // If every Pin was empty the filter is empty and nothing is sent, since an
                     // empty filter is the one Delete() uses to clear the whole table.
-                    if (string.IsNullOrEmpty(filter.ToString()))
+                    if (filter.Length == 0)
                     {
                         return 0;
                     }
