@@ -130,6 +130,12 @@ namespace Backend.Tests
                 new ObjInOutFun { Index = "1", EventType = EventType.FORCE_OPEN, InAddr = (InAddrType)1, OutType = (OutType)1, OutAddr = (OutAddrType)1, OutTime = "10", Reserved = "0" },
                 new ObjInOutFun { Index = "2", EventType = EventType.ALARM, OutTime = "255", Reserved = "0" },
             }, f => f.Index + f.EventType + f.OutTime);
+
+            // a list with no Index deletes nothing, where an empty filter would clear the table
+            IInOutFun linkage = Service<IInOutFun>();
+            linkage.Add(new ObjInOutFun { Index = "1", EventType = EventType.ALARM, OutTime = "255", Reserved = "0" });
+            Assert.Equal(0, linkage.Delete(new List<ObjInOutFun> { new ObjInOutFun() }));
+            Assert.Equal(1, linkage.GetAllCount());
         }
 
         [Fact]
@@ -141,6 +147,11 @@ namespace Backend.Tests
                 new ObjTemplateV10 { Pin = "1", FingerID = FingerType.Type6, Valid = ValidType.ThreatData, Size = 600, Template = tmp },
                 new ObjTemplateV10 { Pin = "1", FingerID = FingerType.Type7, Valid = ValidType.EnrollData, Size = 600, Template = tmp },
             }, t => t.Pin + t.FingerID + t.Valid + t.Template);
+            // a list with no Pin deletes nothing, where an empty filter would clear the table
+            ITemplateV10 fingers = Service<ITemplateV10>();
+            fingers.Add(new ObjTemplateV10 { Pin = "1", FingerID = FingerType.Type6, Valid = ValidType.EnrollData, Size = 600, Template = tmp });
+            Assert.Equal(0, fingers.Delete(new List<ObjTemplateV10> { new ObjTemplateV10 { FingerID = FingerType.Type6 } }));
+            Assert.Equal(1, fingers.GetAllCount());
             RoundTrip(Service<IFVTemplate>(), new List<ObjFVTemplate>
             {
                 new ObjFVTemplate { Pin2 = "1", UserCode = "1", FingerID = 2, Fv_ID_Index = 0, Size = 600, Fv = tmp },
